@@ -1,0 +1,90 @@
+using System.Reflection;
+using EtExportImport;
+using Xunit;
+
+namespace Prism.Tests
+{
+    public class ExportImportTests
+    {
+        private const string Custom = "'RssFeedName=;StandardColumns=;Threshold=0;SystemMode=1'";
+
+        private static void Queue(int id, int type, string categories, string chapter, string customData, int addDateTime)
+        {
+            TestDb.Exec(TestDb.Reports, "INSERT INTO tbl_RptQueue (ID, ReportType, Categories, StdChapter, System_Groups, CustomData, AddDateTime) VALUES ("
+                + id + "," + type + ",'" + categories + "','" + chapter + "','Servers:Gone'," + customData + "," + addDateTime + ")");
+        }
+
+        private static string Queued(int id, string column)
+        {
+            return TestDb.Scalar(TestDb.Reports, "SELECT " + column + " FROM tbl_RptQueue WHERE ID=" + id);
+        }
+
+        [Fact]
+        public void InsertVirtulPathReportDb_SetsPathsRewritesFiltersAndLinksRss()
+        {
+            TestDb.Reset();
+            TestDb.Exec(TestDb.Issdb,
+                "INSERT INTO Category_Group VALUES (1,'Logon Failures'),(2,'Orphan')",
+                "INSERT INTO Cnfg_Reports_Group_Mast VALUES (1,'Reports',0),(2,'Logons',3),(3,'Security',1),(20,'Custom',21),(21,'Operations',1)",
+                "INSERT INTO Cnfg_RptGroup_Catgories_Rel VALUES (1,2)",
+                "INSERT INTO Cnfg_RptGroup_SubGroup_Rel VALUES (2,3),(20,21)",
+                "INSERT INTO Cnfg_Reports_Mast VALUES (103,'Custom Logs',1)",
+                "INSERT INTO Cnfg_Reports_Group_Rel VALUES (103,20)",
+                "INSERT INTO Cnfg_Reports_Chapters VALUES (103,1,'Detail')",
+                "INSERT INTO System_Group VALUES ('Servers','WEB1')",
+                "INSERT INTO Module_Table VALUES ('WEB1',1)",
+                "INSERT INTO tbl_rss_feeds VALUES (7,'Feed')",
+                "INSERT INTO Evtrpt_Config (Sch_id, Report_Title) VALUES ('A^1700000000_1','Alerts')",
+                "INSERT INTO tbl_rss_Configuration (Rss_Config_Id, Title, Rss_Feed_Id) VALUES (1,'A^1700000000_1',7)");
+            Queue(1, 0, "Orphan", "", Custom, 1);
+            Queue(2, 1, "Logon Failures", "", Custom, 2);
+            Queue(3, 101, "Logon Failures,Orphan", "1", "'RssFeedName=;StandardColumns=;Threshold=5;SystemMode=2'", 1700000000);
+            Queue(4, 102, "4624,4625,x", "0", Custom, 4);
+            Queue(5, 103, "<EventLogType:2><EventID:4624,4625><EventUser:bob><Event_Description:a & b>", "1", Custom, 5);
+
+            new VirutalPath().InsertVirtulPathReportDb();
+
+            Assert.Equal("", Queued(1, "VirtualReportPath"));
+            Assert.Equal("Security~Logons~Logon Failures", Queued(2, "VirtualReportPath"));
+            Assert.Equal("5", Queued(2, "SuperGroupId"));
+            Assert.Equal("Alerts~Detail", Queued(3, "VirtualReportPath"));
+            Assert.Equal("106", Queued(3, "ReportType"));
+            Assert.Equal("Servers", Queued(3, "System_Groups"));
+            Assert.Equal("Logon Failures", Queued(3, "Categories"));
+            Assert.Equal("RssFeedName=Feed;StandardColumns=;Threshold=-1;SystemMode=2", Queued(3, "CustomData"));
+            Assert.Equal("3", TestDb.Scalar(TestDb.Issdb, "SELECT EvtAnalysis_id FROM tbl_rss_Configuration"));
+            Assert.Equal("Cost Savings~Summary", Queued(4, "VirtualReportPath"));
+            Assert.Contains("<EventID>4624|4625</EventID>", Queued(4, "FilterParams"));
+            Assert.Equal("Operations~Custom~Custom Logs~Detail", Queued(5, "VirtualReportPath"));
+            Assert.Equal("3", Queued(5, "SuperGroupId"));
+            string filter = Queued(5, "FilterParams");
+            Assert.Contains("<LogType>Security</LogType>", filter);
+            Assert.Contains("<EventID>4624|4625</EventID>", filter);
+            Assert.Contains("<MatchUser>bob</MatchUser>", filter);
+            Assert.Contains("<MatchInEventDesc>a &amp; b</MatchInEventDesc>", filter);
+            Assert.Contains("<EventType>*</EventType>", filter);
+            Assert.Contains("Threshold=-1", Queued(5, "CustomData"));
+        }
+
+        [Theory]
+        [InlineData("Operations~Logs", 3)]
+        [InlineData("Compliance~PCI", 4)]
+        [InlineData("Compliance Security~PCI", 5)]
+        [InlineData("Alerts~Detail", 0)]
+        public void SuperGroupComesFromTheFirstFolder(string path, int superGroup)
+        {
+            MethodInfo update = typeof(VirutalPath).GetMethod("UpdateSuperGroupId", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.Equal(superGroup, update.Invoke(new VirutalPath(), new object[] { path }));
+        }
+
+        [Fact]
+        public void EventIdListWithOneEntryIsNull()
+        {
+            TestDb.Reset();
+            TestDb.Exec(TestDb.Issdb, "INSERT INTO System_Group VALUES ('Servers','WEB1')", "INSERT INTO Module_Table VALUES ('WEB1',1)");
+            Queue(1, 102, "4624", "0", Custom, 1);
+            new VirutalPath().InsertVirtulPathReportDb();
+            Assert.Contains("<EventID>null</EventID>", Queued(1, "FilterParams"));
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System.Data;
+using Prism.Common.DatabaseLibrary;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Prism.Tests
+{
+    /// <summary>
+    /// Empties and fills the stand-in databases (ODBCINI must name the setup script's odbc.ini).
+    /// </summary>
+    internal static class TestDb
+    {
+        public const string Issdb = "Issdb";
+        public const string Reports = "ETReporterV1";
+
+        public static void Reset()
+        {
+            foreach (string dsn in new[] { Issdb, Reports })
+            {
+                foreach (DataRow row in Table(dsn, "SELECT name FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite_%'").Rows)
+                {
+                    Exec(dsn, "DELETE FROM " + row[0]);
+                }
+            }
+        }
+
+        public static void Exec(string dsn, params string[] sqls)
+        {
+            foreach (string sql in sqls)
+            {
+                Database.ExecuteNonQuery(sql, DatabaseType.Odbc, new DatabaseParams { DSN = dsn });
+            }
+        }
+
+        public static DataTable Table(string dsn, string sql)
+        {
+            return Database.GetDataTable(sql, DatabaseType.Odbc, new DatabaseParams { DSN = dsn });
+        }
+
+        public static string Scalar(string dsn, string sql)
+        {
+            return Database.ExecuteScalar(sql, DatabaseType.Odbc, new DatabaseParams { DSN = dsn });
+        }
+    }
+}
