@@ -66,10 +66,6 @@ namespace PrismControls
 				{
 					EvtSystems systems=new EvtSystems();
 					systems.Add(systemName);
-					//Just For Test PUPOSES
-					systems.Add("Kiran");
-					systems.Add("Robin");
-					//Just For Test PUPOSES
 					this._systemGroups.Add(groupName,systems);
 					string s=systems.ItemsCsv;
 				}

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Data;
 using System.Windows.Forms;
 #region Custom namespaces
-using ODBCProvider;
 using Microsoft.Win32;
 #endregion
 
