@@ -1,5 +1,6 @@
 using System.Data;
 using System.Data.Odbc;
+using System.IO;
 
 namespace Prism.Common.DatabaseLibrary
 {
@@ -8,9 +9,30 @@ namespace Prism.Common.DatabaseLibrary
     /// </summary>
     public static class Database
     {
-        private static OdbcConnection OpenConnection(DatabaseParams dbParams)
+        internal static OdbcConnection OpenConnection(DatabaseParams dbParams)
         {
-            OdbcConnection connection = new OdbcConnection("DSN=" + dbParams.DSN);
+            return Open("DSN=" + dbParams.DSN);
+        }
+
+        /// <summary>
+        /// Opens a database file without a DSN, creating it when it does not exist.
+        /// </summary>
+        internal static OdbcConnection OpenDatabaseFile(string path)
+        {
+            return Open("Driver=SQLite3;Database=" + LocalPath(path));
+        }
+
+        /// <summary>
+        /// The path with the separators of this system.
+        /// </summary>
+        internal static string LocalPath(string path)
+        {
+            return path.Replace('\\', Path.DirectorySeparatorChar);
+        }
+
+        private static OdbcConnection Open(string connectionString)
+        {
+            OdbcConnection connection = new OdbcConnection(connectionString);
             connection.Open();
             return connection;
         }

@@ -38,6 +38,35 @@ namespace Prism.Tests
             return Database.GetDataTable(sql, DatabaseType.Odbc, new DatabaseParams { DSN = dsn });
         }
 
+        /// <summary>
+        /// A fresh folder under the temp folder.
+        /// </summary>
+        public static string Folder(string name)
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prism-tests", name);
+            if (System.IO.Directory.Exists(path))
+            {
+                System.IO.Directory.Delete(path, true);
+            }
+            System.IO.Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>
+        /// Runs SQL on an SQLite database file, creating it.
+        /// </summary>
+        public static void ExecFile(string path, params string[] sqls)
+        {
+            using (System.Data.Odbc.OdbcConnection connection = new System.Data.Odbc.OdbcConnection("Driver=SQLite3;Database=" + path))
+            {
+                connection.Open();
+                foreach (string sql in sqls)
+                {
+                    new System.Data.Odbc.OdbcCommand(sql, connection).ExecuteNonQuery();
+                }
+            }
+        }
+
         public static string Scalar(string dsn, string sql)
         {
             return Database.ExecuteScalar(sql, DatabaseType.Odbc, new DatabaseParams { DSN = dsn });
