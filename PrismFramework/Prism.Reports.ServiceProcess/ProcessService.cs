@@ -130,7 +130,7 @@ namespace Prism.Reports.ServiceProcess
             return copied;
         }
 
-        private static string Config(string name)
+        internal static string Config(string name)
         {
             using (OdbcConnection connection = Database.OpenConnection(new DatabaseParams { DSN = "ETReporterV1" }))
             using (OdbcCommand select = new OdbcCommand("SELECT ConfigValue FROM tbl_Config WHERE ConfigName = ?", connection))
