@@ -29,12 +29,12 @@ namespace Prism.Reports.MigrationUtility
 
         public bool UpdateConfigNMigrateReports(int appId)
         {
-            // Any exception from writing settings is reported as false, with no detail; appId is
-            // not used.
+            // Writes the settings, then migrates the reports of the application appId from the
+            // manager's install path; any exception is reported as false, with no detail.
             try
             {
                 InsertConfigData();
-                return true;
+                return MigrationProcess(GetRegistryValue("SOFTWARE\\Prism Microsystems\\EventTracker\\Manager", "INSTALLPATH"), appId);
 
             }
             catch

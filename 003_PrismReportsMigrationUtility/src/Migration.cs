@@ -2119,7 +2119,7 @@ namespace Prism.Reports.MigrationUtility
                 ,{"Security User deleted","Compliance/Certification~PCI-DSS~Requirement07~Change Management~*Security: User deleted"}
                 ,{"Security Computer added","Compliance/Certification~PCI-DSS~Requirement07~Change Management~*Security: Computer added"}
                 ,{"Security Computer deleted","Compliance/Certification~PCI-DSS~Requirement07~Change Management~*Security: Computer deleted"}
-                ,{"Software Install","Operations~Software Maintenance~Software Insta"}
+                ,{"Software Install","Operations~Software Maintenance~Software Install"}
                 ,{"Software UnInstall","Operations~Software Maintenance~Software Uninstall"}
                 ,{"Security Password reset","Compliance/Certification~PCI-DSS~Requirement08~User Management~*Security: Password reset"}
                 ,{"Log Volume","Log Volume"}};

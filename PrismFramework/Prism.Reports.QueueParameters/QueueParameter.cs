@@ -1,4 +1,7 @@
 using System;
+using System.IO;
+using System.Security.AccessControl;
+using Prism.Common.DatabaseLibrary;
 using Prism.Common;
 
 namespace Prism.Reports.QueueParameters
@@ -29,6 +32,18 @@ namespace Prism.Reports.QueueParameters
         public string SearchOption { get; set; }
         public DateTime StartTime { get; set; }
         public DateTime EndTime { get; set; }
+
+        /// <summary>
+        /// Gives the account full control of the folder and what it holds.
+        /// </summary>
+        public void SetFolderPermission(string path, string account)
+        {
+            DirectoryInfo folder = new DirectoryInfo(Database.LocalPath(path));
+            DirectorySecurity security = folder.GetAccessControl();
+            security.AddAccessRule(new FileSystemAccessRule(account, FileSystemRights.FullControl,
+                InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit, PropagationFlags.None, AccessControlType.Allow));
+            folder.SetAccessControl(security);
+        }
     }
 
     /// <summary>
