@@ -755,10 +755,11 @@ namespace EtExportImport
                 stdChapter = row["StdChapter"].ToString();
                 reportType = Convert.ToInt32(row["ReportType"].ToString());
                 int ID = Convert.ToInt32(row["ID"].ToString());
+                valueUpdated = "";
 
                 DataTable landRptVirtualPath = null;
                 // Types 0 to 3 are category reports; their path comes from the first category row.
-                // If there is none, valueUpdated keeps the previous row's value.
+                // If there is none, the path is empty.
                 if (reportType >= 0 && reportType <= 3)
                 {
                     landRptVirtualPath = GetVirtualPath4Category(category, PATH_SEPARATOR);
@@ -840,8 +841,7 @@ namespace EtExportImport
 
                 try
                 {
-                    // An empty path is logged and the row is left unchanged; note valueUpdated is
-                    // not reset per row, so it can carry over from the row before.
+                    // An empty path is logged and the row is left unchanged.
                     if (valueUpdated.Length > 0)
                     {
                         int superGroupId = UpdateSuperGroupId(valueUpdated);

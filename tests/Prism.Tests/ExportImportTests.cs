@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using EtExportImport;
 using Xunit;
@@ -36,17 +37,17 @@ namespace Prism.Tests
                 "INSERT INTO tbl_rss_feeds VALUES (7,'Feed')",
                 "INSERT INTO Evtrpt_Config (Sch_id, Report_Title) VALUES ('A^1700000000_1','Alerts')",
                 "INSERT INTO tbl_rss_Configuration (Rss_Config_Id, Title, Rss_Feed_Id) VALUES (1,'A^1700000000_1',7)");
-            Queue(1, 0, "Orphan", "", Custom, 1);
-            Queue(2, 1, "Logon Failures", "", Custom, 2);
+            Queue(1, 1, "Logon Failures", "", Custom, 2);
+            Queue(2, 0, "Orphan", "", Custom, 1);
             Queue(3, 101, "Logon Failures,Orphan", "1", "'RssFeedName=;StandardColumns=;Threshold=5;SystemMode=2'", 1700000000);
             Queue(4, 102, "4624,4625,x", "0", Custom, 4);
             Queue(5, 103, "<EventLogType:2><EventID:4624,4625><EventUser:bob><Event_Description:a & b>", "1", Custom, 5);
 
             new VirutalPath().InsertVirtulPathReportDb();
 
-            Assert.Equal("", Queued(1, "VirtualReportPath"));
-            Assert.Equal("Security~Logons~Logon Failures", Queued(2, "VirtualReportPath"));
-            Assert.Equal("5", Queued(2, "SuperGroupId"));
+            Assert.Equal("Security~Logons~Logon Failures", Queued(1, "VirtualReportPath"));
+            Assert.Equal("5", Queued(1, "SuperGroupId"));
+            Assert.Equal("", Queued(2, "VirtualReportPath"));
             Assert.Equal("Alerts~Detail", Queued(3, "VirtualReportPath"));
             Assert.Equal("106", Queued(3, "ReportType"));
             Assert.Equal("Servers", Queued(3, "System_Groups"));
@@ -78,13 +79,16 @@ namespace Prism.Tests
         }
 
         [Fact]
-        public void EventIdListWithOneEntryIsNull()
+        public void EventIdListWithOneEntryIsNullAndARowWithoutPathIsLogged()
         {
             TestDb.Reset();
             TestDb.Exec(TestDb.Issdb, "INSERT INTO System_Group VALUES ('Servers','WEB1')", "INSERT INTO Module_Table VALUES ('WEB1',1)");
             Queue(1, 102, "4624", "0", Custom, 1);
+            Queue(2, 104, "", "", Custom, 2);
             new VirutalPath().InsertVirtulPathReportDb();
             Assert.Contains("<EventID>null</EventID>", Queued(1, "FilterParams"));
+            Assert.Equal("", Queued(2, "VirtualReportPath"));
+            Assert.EndsWith("Does not have appropriate path", System.IO.File.ReadAllLines(VirutalPath.logError.LogFileName.Replace('\\', '/')).Last());
         }
     }
 }
