@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.Odbc;
 using System.IO;
 using System.ServiceProcess;
 using System.Threading;
@@ -73,14 +72,7 @@ namespace ReporterService
 						if(DateTime.TryParse(row["EndDate"].ToString(), out time))
 							param.EndTime = time;
 
-						using(OdbcConnection connection = new OdbcConnection("DSN=" + DatabaseArgs.DSN))
-						using(OdbcCommand taken = new OdbcCommand("UPDATE tbl_RptQueue SET Status = ? WHERE ID = ?", connection))
-						{
-							connection.Open();
-							taken.Parameters.AddWithValue("@status", (int)ReportStatus.Processing);
-							taken.Parameters.AddWithValue("@id", param.QueueId);
-							taken.ExecuteNonQuery();
-						}
+						ProcessService.SetQueueStatus(param.QueueId, ReportStatus.Processing);
 						new Thread(new ThreadContainer(param).StartReportProcessing).Start();
 					}
 				}

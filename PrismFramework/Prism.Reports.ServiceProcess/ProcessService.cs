@@ -61,16 +61,22 @@ namespace Prism.Reports.ServiceProcess
             }
             Log(ProcessLogger, "Report " + queue.QueueId + " " + status);
             if (queue.QueueId > 0)
-            {
-                using (OdbcConnection connection = Database.OpenConnection(new DatabaseParams { DSN = "ETReporterV1" }))
-                using (OdbcCommand update = new OdbcCommand("UPDATE tbl_RptQueue SET Status = ? WHERE ID = ?", connection))
-                {
-                    update.Parameters.AddWithValue("@status", (int)status);
-                    update.Parameters.AddWithValue("@id", queue.QueueId);
-                    update.ExecuteNonQuery();
-                }
-            }
+                SetQueueStatus(queue.QueueId, status);
             return status;
+        }
+
+        /// <summary>
+        /// Records the status of a queued report in tbl_RptQueue.
+        /// </summary>
+        public static void SetQueueStatus(int queueId, ReportStatus status)
+        {
+            using (OdbcConnection connection = Database.OpenConnection(new DatabaseParams { DSN = "ETReporterV1" }))
+            using (OdbcCommand update = new OdbcCommand("UPDATE tbl_RptQueue SET Status = ? WHERE ID = ?", connection))
+            {
+                update.Parameters.AddWithValue("@status", (int)status);
+                update.Parameters.AddWithValue("@id", queueId);
+                update.ExecuteNonQuery();
+            }
         }
 
         private ReportStatus Search()
