@@ -980,6 +980,7 @@ namespace ETDiagnosticTool
 			this.cbCompressAttach.Name = "cbCompressAttach";
 			this.cbCompressAttach.Size = new System.Drawing.Size(300, 20);
 			this.cbCompressAttach.Text = "Compress attachments before sending";
+			this.cbCompressAttach.CheckedChanged += new System.EventHandler(this.ChangeAttchmentOption);
 			// 
 			// btnSend
 			// 

@@ -598,7 +598,7 @@ namespace ETDiagnosticTool
 						if(outputZipPath != "")
 						{
 							// working folder beside the selected zip file
-							outputFilePath = outputZipPath.Substring(0, outputZipPath.LastIndexOf("\\"));
+							outputFilePath = outputZipPath.Substring(0, outputZipPath.LastIndexOfAny(new char[] { '\\', '/' }));
 							outputFilePath += "\\JalvevoSupport";
 
 							System.IO.Directory.CreateDirectory(outputFilePath);

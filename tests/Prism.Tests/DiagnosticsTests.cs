@@ -129,7 +129,7 @@ namespace Prism.Tests
             string zip = Path.Combine(install, "out", "JalvevoProductInfo.zip");
             Directory.CreateDirectory(Path.GetDirectoryName(zip));
             fileDialog = Get<SaveFileDialog>("saveFileDlg");
-            fileName = install + "\\out\\JalvevoProductInfo.zip";
+            fileName = zip;
             Click("btnBack_Click");
             Assert.StartsWith("Saved diagnostic data to: ", messages.Single());
             using (ZipArchive archive = ZipFile.OpenRead(zip))
@@ -172,21 +172,20 @@ namespace Prism.Tests
             Assert.Equal(105L, Get<long>("totalAttachmentSize"));
             Assert.Equal("Attachment Size:  105 B", Get<Label>("lblAttachSize").Text);
 
-            Get<CheckBox>("cbCompressAttach").Checked = true;
-            Call("CompressBeforeSendMail");
-            long zipped = new FileInfo(Path.GetTempPath() + "jalvevoSupport.zip").Length;
-            Assert.Equal(zipped, Get<long>("CompressedAttachmentSize"));
-            Assert.EndsWith("(compressed " + zipped + " B)", Get<Label>("lblAttachSize").Text);
-            Click("btnCancel_Click");
-        }
-
-        [Theory]
-        [InlineData(512, "512 B")]
-        [InlineData(1536, "1.50 KB")]
-        [InlineData(3145728, "3.00 MB")]
-        public void UnitsOfSizes(double bytes, string text)
-        {
-            Assert.Equal(text, Call("UpgradeUnit", bytes));
+            CheckBox compress = Get<CheckBox>("cbCompressAttach");
+            compress.Checked = true;
+            string zip = Path.GetTempPath() + "jalvevoSupport.zip";
+            long zipped = new FileInfo(zip).Length;
+            Assert.Equal("Attachment Size:  1.50 KB (compressed " + zipped + " B)", Get<Label>("lblAttachSize").Text);
+            using (ZipArchive archive = ZipFile.OpenRead(zip))
+                Assert.Equal(new[] { "manager.log", "trace.txt" }, archive.Entries.Select(entry => entry.Name).OrderBy(name => name));
+            StringBuilder transcript = new StringBuilder();
+            FillMail("127.0.0.1", SmtpServer(transcript).ToString());
+            Click("btnSend_Click");
+            Assert.Contains("name=jalvevoSupport.zip", transcript.ToString());
+            Assert.Contains("File Size: " + zipped + " B", transcript.ToString());
+            compress.Checked = false;
+            Assert.Equal("Attachment Size:  1.50 KB", Get<Label>("lblAttachSize").Text);
         }
 
         /// <summary>

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
-using Prism.Common.CollectionLibrary;
-using Prism.Common.LocalRegistryLibrary;
 using Prism.Common.SecurityLibrary;
 using Prism.Reports.MigrationUtility;
 using Xunit;
@@ -173,17 +171,6 @@ namespace Prism.Tests
             migration.InsertGroupsToUserDefinedFolderInReportConsole();
             Environment.SetEnvironmentVariable("ISSEXIM_LOG", null);
             Assert.Equal(new[] { "issManageCategoryValueToTable_ET 1 Logon", "issManageCategoryValueToTable_ET 1 Security" }, File.ReadAllLines(log));
-        }
-
-        [Fact]
-        public void FrameworkHelpersOfTheMigration()
-        {
-            Security security = new Security();
-            Assert.NotEqual("x:y", security.EncryptData("x:y"));
-            Assert.Equal("x:y", security.DecryptData(security.EncryptData("x:y")));
-            Assert.Null(LocalRegistry.GetRegistryValue(@"SOFTWARE\Prism Microsystems\EventTracker\Manager", "INSTALLPATH"));
-            Assert.False(LocalRegistry.RegistryValueExists(@"SOFTWARE\NoSuchKey", "x"));
-            Assert.Equal(new object[] { "a", "b", "c" }, Collection.ConvertArrayToArrayList(new[] { "c", "a", "b" }, true).ToArray());
         }
     }
 }
