@@ -9,7 +9,7 @@ namespace Prism.Common.DatabaseLibrary
     /// </summary>
     public static class Database
     {
-        internal static OdbcConnection OpenConnection(DatabaseParams dbParams)
+        public static OdbcConnection OpenConnection(DatabaseParams dbParams)
         {
             return Open("DSN=" + dbParams.DSN);
         }

@@ -207,6 +207,49 @@ namespace Prism.Tests
             Assert.Equal(states.Split(','), seen);
         }
 
+        private static string[] SearchWindow(MainForm window, Action search)
+        {
+            search();
+            for (int i = 0; i < 500 && (Get<SearchEngine>(window, "searchEngine") != null || Get<string>(window, "pendingQuery") != null); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return TestDb.Rows(Get<string>(window, "resultDatabase").Replace('\\', '/'), "SELECT EventUser || ' ' || EventId FROM Events ORDER BY RowNum");
+        }
+
+        [Fact]
+        public void WindowRefinesTheLastSearchAndAddsTheCategory()
+        {
+            List<string> seen = new List<string>();
+            Engine("", seen);
+            TestDb.ExecFile(Path.Combine(folder, "arch", "a.db"), "DELETE FROM Events",
+                "INSERT INTO Events VALUES ('2026-01-01 10:00:00',4625,2,5,'CORP','Security','bob',2,'WEB1','An account failed to log on')," +
+                "('2026-01-02 10:00:00',4624,2,4,'CORP','Security','bob',1,'WEB1','An account was logged on')," +
+                "('2026-01-02 12:00:00',4625,2,5,'CORP','Security','alice',2,'DB1','An account failed to log on')," +
+                "('2026-01-03 10:00:00',4625,2,5,'CORP','Security','bob',2,'WEB1','An account failed to log on')," +
+                "('2025-06-01 10:00:00',4624,2,4,'CORP','Security','alice',1,'DB1','An account was logged on')");
+            TestDb.Exec(TestDb.Issdb, "INSERT INTO Category_Group VALUES (1,'Logon'),(2,'Logon Failures')");
+            MainForm window = new MainForm();
+            Assert.Equal(new[] { "bob 4625", "bob 4624", "bob 4625" }, SearchWindow(window, () => window.Search("\"user:bob\"")));
+
+            WhenRefineLoaded(form =>
+            {
+                CheckedListBox eventType = Get<CheckedListBox>(form, "lstEventType");
+                eventType.SetItemChecked(eventType.Items.IndexOf("Audit Failure (2)"), true);
+                Call(form, "btnOK_Click", form, EventArgs.Empty);
+            });
+            Assert.Equal(new[] { "bob 4625", "bob 4625" }, SearchWindow(window, () => Call(window, "btnRefine_Click", window, EventArgs.Empty)));
+            Assert.Equal(new[] { "alice 4624", "alice 4625" }, SearchWindow(window, () => window.Search("\"user:alice\"")));
+
+            Get<ComboBox>(window, "cbCategory").SelectedItem = "Logon Failures";
+            Assert.Equal(new[] { "bob 4625", "alice 4625", "bob 4625" }, SearchWindow(window, () => window.Search("")));
+            for (int i = 0; i < 40; i++)
+                File.Copy(Path.Combine(folder, "arch", "a.db"), Path.Combine(folder, "arch", "b" + i + ".db"));
+            Assert.Equal(Enumerable.Repeat("bob 4625", 82), SearchWindow(window, () => { window.Search(""); window.Search("\"user:bob\""); }));
+            window.Dispose();
+        }
+
         [Fact]
         public void AutoSuggestRowsFromArchivedEventsAtMostTen()
         {

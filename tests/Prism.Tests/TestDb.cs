@@ -67,6 +67,22 @@ namespace Prism.Tests
             }
         }
 
+        /// <summary>
+        /// The first column of each row of a query on an SQLite database file.
+        /// </summary>
+        public static string[] Rows(string path, string sql)
+        {
+            System.Collections.Generic.List<string> rows = new System.Collections.Generic.List<string>();
+            using (System.Data.Odbc.OdbcConnection connection = new System.Data.Odbc.OdbcConnection("Driver=SQLite3;Database=" + path))
+            {
+                connection.Open();
+                using (System.Data.Odbc.OdbcDataReader reader = new System.Data.Odbc.OdbcCommand(sql, connection).ExecuteReader())
+                    while (reader.Read())
+                        rows.Add(reader[0].ToString());
+            }
+            return rows.ToArray();
+        }
+
         public static string Scalar(string dsn, string sql)
         {
             return Database.ExecuteScalar(sql, DatabaseType.Odbc, new DatabaseParams { DSN = dsn });

@@ -1,9 +1,11 @@
 using System;
 using System.Configuration;
+using System.Data.Odbc;
 using System.IO;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Prism.Common;
+using Prism.Common.DatabaseLibrary;
 using Prism.Reports.QueueParameters;
 using Prism.Reports.ServiceProcess;
 
@@ -28,6 +30,8 @@ namespace Prism.EventLogSearch
         private string resultDatabase = Application.StartupPath + "\\SearchResult.db";
         private DateTime fromDate = DateTime.MinValue;
         private DateTime toDate = DateTime.MaxValue;
+        private string lastQuery = string.Empty;
+        private string pendingQuery;
 
         public MainForm()
         {
@@ -88,12 +92,30 @@ namespace Prism.EventLogSearch
         }
 
         /// <summary>
-        /// Starts the engine on the query, writing its results to the result database.
+        /// Searches the whole time range for the query.
         /// </summary>
         public void Search(string query)
         {
+            fromDate = DateTime.MinValue;
+            toDate = DateTime.MaxValue;
+            StartSearch(query);
+        }
+
+        /// <summary>
+        /// Starts the engine on the query and the chosen category, writing its results to the
+        /// result database. A running search is stopped first; this one starts once it has stopped.
+        /// </summary>
+        private void StartSearch(string query)
+        {
+            lastQuery = query;
+            if (searchEngine != null)
+            {
+                pendingQuery = query;
+                searchEngine.NewSearch();
+                return;
+            }
             QueueData data = new QueueData(AppId.EventLogSearch);
-            data.SearchOption = query;
+            data.SearchOption = WithCategory(query);
             data.ReportDatabase = resultDatabase;
             data.StartTime = fromDate;
             data.EndTime = toDate;
@@ -102,6 +124,26 @@ namespace Prism.EventLogSearch
             searchEngine.SearchEngineDataChanged += new SearchEngine.SearchEngineDataChangedDelegate(searchEngine_SearchEngineDataChanged);
             searchEngine.SearchEngineStopped += new SearchEngine.SearchEngineStoppedDelegate(searchEngine_SearchEngineStopped);
             searchEngine.Start();
+        }
+
+        /// <summary>
+        /// The query and a "cat:" term of the chosen category's ids; "None" leaves the query as it is.
+        /// </summary>
+        private string WithCategory(string query)
+        {
+            if (cbCategory.SelectedIndex <= 0)
+                return query;
+            List<string> ids = new List<string>();
+            using (OdbcConnection connection = Database.OpenConnection(new DatabaseParams { DSN = "Issdb" }))
+            using (OdbcCommand select = new OdbcCommand("SELECT Category_ID FROM Category_Group WHERE Category_Name = ?", connection))
+            {
+                select.Parameters.AddWithValue("@name", cbCategory.Text);
+                using (OdbcDataReader reader = select.ExecuteReader())
+                    while (reader.Read())
+                        ids.Add(reader[0].ToString());
+            }
+            string term = "\"cat:" + string.Join(",", ids) + "\"";
+            return query.Trim() == "" ? term : "(" + query + ") & " + term;
         }
 
         private void ShowState(string text)
@@ -125,12 +167,20 @@ namespace Prism.EventLogSearch
         private void searchEngine_SearchEngineStopped(ReportStatus status)
         {
             ShowState("Search " + status);
+            searchEngine = null;
+            if (pendingQuery != null)
+            {
+                string query = pendingQuery;
+                pendingQuery = null;
+                StartSearch(query);
+            }
         }
 
         private void btnStop_Click(object sender, EventArgs e)
         {
             if (searchEngine != null)
                 searchEngine.Stop();
+            pendingQuery = null;
         }
 
         private void btnRefine_Click(object sender, EventArgs e)
@@ -144,7 +194,7 @@ namespace Prism.EventLogSearch
             lblRefine.Text = result[1];
             fromDate = Convert.ToDateTime(refine.FromDate);
             toDate = Convert.ToDateTime(refine.ToDate);
-            Search(result[0]);
+            StartSearch(lastQuery.Trim() == "" ? result[0] : "(" + lastQuery + ") & (" + result[0] + ")");
         }
     }
 }
