@@ -969,9 +969,9 @@ namespace ETDiagnosticTool
 			// 
 			// lblAttachSize
 			// 
-			this.lblAttachSize.Location = new System.Drawing.Point(622, 240);
+			this.lblAttachSize.Location = new System.Drawing.Point(450, 326);
 			this.lblAttachSize.Name = "lblAttachSize";
-			this.lblAttachSize.Size = new System.Drawing.Size(228, 18);
+			this.lblAttachSize.Size = new System.Drawing.Size(400, 18);
 			this.lblAttachSize.Text = "Attachment Size:  0 B";
 			// 
 			// cbCompressAttach
