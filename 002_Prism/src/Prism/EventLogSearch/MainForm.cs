@@ -142,8 +142,15 @@ namespace Prism.EventLogSearch
                     while (reader.Read())
                         ids.Add(reader[0].ToString());
             }
-            string term = "\"cat:" + string.Join(",", ids) + "\"";
-            return query.Trim() == "" ? term : "(" + query + ") & " + term;
+            return Both(query, "\"cat:" + string.Join(",", ids) + "\"");
+        }
+
+        /// <summary>
+        /// A search for what both queries find; an empty first query leaves the second.
+        /// </summary>
+        private static string Both(string first, string second)
+        {
+            return first.Trim() == "" ? second : "(" + first + ") & (" + second + ")";
         }
 
         private void ShowState(string text)
@@ -194,7 +201,7 @@ namespace Prism.EventLogSearch
             lblRefine.Text = result[1];
             fromDate = Convert.ToDateTime(refine.FromDate);
             toDate = Convert.ToDateTime(refine.ToDate);
-            StartSearch(lastQuery.Trim() == "" ? result[0] : "(" + lastQuery + ") & (" + result[0] + ")");
+            StartSearch(Both(lastQuery, result[0]));
         }
     }
 }
