@@ -8,6 +8,8 @@ namespace Prism.Common.ErrorLogger
     /// </summary>
     public class ErrorLog
     {
+        private static readonly object fileLock = new object();
+
         public ErrorLog(string logFileName)
         {
             LogFileName = logFileName;
@@ -32,7 +34,7 @@ namespace Prism.Common.ErrorLogger
         private void WriteLine(string message)
         {
             string line = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\t" + Application + "\t" + Module + "\t" + ReportType + "\t" + message;
-            lock (this)
+            lock (fileLock)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(LogFileName)));
                 File.AppendAllText(LogFileName, line + Environment.NewLine);

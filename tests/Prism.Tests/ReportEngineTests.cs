@@ -66,13 +66,13 @@ namespace Prism.Tests
         public void ServiceProcessesQueuedReports()
         {
             Queue(1, ReportStatus.Initialize, "\"eventtype:Audit Success,Error\" & \"domain:LAB\"");
-            Queue(2, ReportStatus.Initialize, "nothingmatches");
+            for (int id = 2; id <= 8; id++)
+                Queue(id, ReportStatus.Initialize, "nothingmatches");
             new QueueService().StartQueuedReports();
-            for (int i = 0; i < 300 && (Status(1) != "2" || Status(2) != "2"); i++)
+            for (int i = 0; i < 300 && Enumerable.Range(1, 8).Any(id => Status(id) != "2"); i++)
                 Thread.Sleep(100);
-            Assert.Equal("2", Status(1));
+            Assert.Equal(Enumerable.Repeat("2", 8), Enumerable.Range(1, 8).Select(Status));
             Assert.Equal(new[] { "PC7", "PC8" }, Computers(Path.Combine(folder, "cache", "1.db")));
-            Assert.Equal("2", Status(2));
             Assert.Empty(Computers(Path.Combine(folder, "cache", "2.db")));
         }
 
