@@ -8,8 +8,9 @@ namespace Prism.Reports.ServiceProcess
     /// <summary>
     /// The search text as a test of one event. Terms are "key:v1,v2" in double quotes (any value
     /// matches; "!(" and ")!" stand for literal parentheses), joined by "&amp;", "and" or nothing
-    /// and by "or", grouped with parentheses; a bare word matches the description. A whole text
-    /// such as "Event Type: Error" is one term. Log and event types match by code or name.
+    /// and by "or", grouped with parentheses; a bare word matches the description. A whole text,
+    /// or all of a group in parentheses, such as "Event Type: Error" is one term. Log and event
+    /// types match by code or name.
     /// </summary>
     internal class EventFilter
     {
@@ -21,6 +22,7 @@ namespace Prism.Reports.ServiceProcess
         };
         private static readonly Regex Token = new Regex("\\s*(\"[^\"]*\"|\\(|\\)|&|[^\\s\"()&]+)");
         private static readonly Regex SingleTerm = new Regex("^\\s*([A-Za-z _]+):\\s*([^\"&()]+)$");
+        private static readonly Regex Group = new Regex("\\(([^\"&()]*)\\)");
 
         private readonly List<string> tokens = new List<string>();
         private int position;
@@ -30,11 +32,12 @@ namespace Prism.Reports.ServiceProcess
         {
             searchText = searchText ?? "";
             Match single = SingleTerm.Match(searchText);
-            if (single.Success && Columns.ContainsKey(Key(single.Groups[1].Value)))
+            if (IsWholeTerm(single))
             {
                 test = Term(single.Groups[1].Value, single.Groups[2].Value);
                 return;
             }
+            searchText = Group.Replace(searchText, group => IsWholeTerm(SingleTerm.Match(group.Groups[1].Value)) ? "(\"" + group.Groups[1].Value + "\")" : group.Value);
             foreach (Match match in Token.Matches(searchText))
             {
                 tokens.Add(match.Groups[1].Value);
@@ -119,6 +122,11 @@ namespace Prism.Reports.ServiceProcess
                 }
             }
             return Term("desc", token);
+        }
+
+        private static bool IsWholeTerm(Match single)
+        {
+            return single.Success && Columns.ContainsKey(Key(single.Groups[1].Value));
         }
 
         private static string Key(string name)

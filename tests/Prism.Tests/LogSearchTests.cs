@@ -231,7 +231,7 @@ namespace Prism.Tests
                 "('2025-06-01 10:00:00',4624,2,4,'CORP','Security','alice',1,'DB1','An account was logged on')");
             TestDb.Exec(TestDb.Issdb, "INSERT INTO Category_Group VALUES (1,'Logon'),(2,'Logon Failures')");
             MainForm window = new MainForm();
-            Assert.Equal(new[] { "bob 4625", "bob 4624", "bob 4625" }, SearchWindow(window, () => window.Search("\"user:bob\"")));
+            Assert.Equal(new[] { "bob 4625", "bob 4624", "bob 4625" }, SearchWindow(window, () => window.Search("Computer: WEB1")));
 
             WhenRefineLoaded(form =>
             {
@@ -246,7 +246,7 @@ namespace Prism.Tests
             Assert.Equal(new[] { "bob 4625", "alice 4625", "bob 4625" }, SearchWindow(window, () => window.Search("")));
             for (int i = 0; i < 40; i++)
                 File.Copy(Path.Combine(folder, "arch", "a.db"), Path.Combine(folder, "arch", "b" + i + ".db"));
-            Assert.Equal(Enumerable.Repeat("bob 4625", 82), SearchWindow(window, () => { window.Search(""); window.Search("\"user:bob\""); }));
+            Assert.Equal(Enumerable.Repeat("bob 4625", 82), SearchWindow(window, () => { window.Search(""); window.Search("Computer: WEB1"); }));
             window.Dispose();
         }
 
