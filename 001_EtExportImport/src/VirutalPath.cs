@@ -69,7 +69,7 @@ namespace EtExportImport
                 // afterwards so paths rooted at the Reports group start one level lower.
                 virtualPath = dr[4].ToString() + pathSeperator + dr["GroupName"].ToString() + pathSeperator + dr["Category_Name"].ToString();
                 dataRow["Category"] = dr["Category_Name"].ToString();
-                dataRow["VirtualPath"] = virtualPath.Replace(reportsStr, "");
+                dataRow["VirtualPath"] = virtualPath.StartsWith(reportsStr) ? virtualPath.Substring(reportsStr.Length) : virtualPath;
                 virtualPathTable.Rows.Add(dataRow);
             }
             dr.Close();
@@ -117,7 +117,7 @@ namespace EtExportImport
 
                     dataRow = virtualPathTable.NewRow();
                     dataRow["Category"] = category;
-                    dataRow["VirtualPath"] = virtualPath.Replace(reportsStr, "");
+                    dataRow["VirtualPath"] = virtualPath.StartsWith(reportsStr) ? virtualPath.Substring(reportsStr.Length) : virtualPath;
                     virtualPathTable.Rows.Add(dataRow);
                 }
 
@@ -279,15 +279,9 @@ namespace EtExportImport
                 foreach (DataRow dr in readReportNameData.Rows)
                 {
                     string[] logValueData = dr["customdata"].ToString().Split('=');
-                    if (logValueData.Length > 4)
-                    {
-
-
-                        // An entry is added only when CustomData has at least five '=' parts, so
-                        // selectGroup can be shorter than ReportId and the two lists are only
-                        // aligned by index when every row has that field.
-                        selectGroup.Add(logValueData[4]);
-                    }
+                    // One entry per queue row, empty when CustomData has fewer than five '='
+                    // parts, so selectGroup stays aligned with ReportId by index.
+                    selectGroup.Add(logValueData.Length > 4 ? logValueData[4] : string.Empty);
                     
                     // Every queue ID is recorded as a string, and the RSS passes compare against
                     // rdr["ID"].ToString(), so both sides must stay in string form for Contains
@@ -351,10 +345,8 @@ namespace EtExportImport
                         }
                         
                     }
-                    // Trims the trailing ':'; if no group matched the string is empty, Remove
-                    // throws, and the catch ends the whole loop, leaving the remaining rows
-                    // unmigrated.
-                    selectGroupName = selectGroupName.Remove(selectGroupName.Length - 1, 1);
+                    // Trims the trailing ':'; if no group matched the string stays empty.
+                    selectGroupName = selectGroupName.TrimEnd(':');
                     #endregion
 
 
@@ -584,14 +576,13 @@ namespace EtExportImport
             {
                 string configTitle = dr["Title"].ToString();
                 string[] configTitleArr = configTitle.Split('^');
-                // A Title without '^' throws here; nothing in this loop catches it, so the
-                // exception leaves the method and InsertRssFeedLogAnalysisValues never runs.
-                string[] configTitleArr1 = configTitleArr[1].Split('_');
+                // A Title without '^', or with a non-numeric date part, links no report.
+                string[] configTitleArr1 = configTitleArr.Length > 1 ? configTitleArr[1].Split('_') : new string[0];
                 string rssFeedsName = dr["Rss_Feed_Name"].ToString();
-                if (configTitleArr1.Length > 0)
+                int addDateTime;
+                if (configTitleArr1.Length > 0 && int.TryParse(configTitleArr1[0], out addDateTime))
                 {
-                    // Convert.ToInt32 throws on a non-numeric prefix, with the same effect.
-                    selectString = "SELECT * FROM tbl_RptQueue WHERE adddatetime =" + Convert.ToInt32(configTitleArr1[0].ToString()) + "";
+                    selectString = "SELECT * FROM tbl_RptQueue WHERE adddatetime =" + addDateTime + "";
                     readReportNameData = Database.GetDataTable(selectString, DatabaseType.Odbc, ODBCdbArgs);
                     foreach (DataRow rdr in readReportNameData.Rows)
                     {
@@ -606,10 +597,10 @@ namespace EtExportImport
                             if (ReportId.Contains(logReportId))
                             {
                                 int ReportValue = ReportId.IndexOf(logReportId);
-                                // The ID is removed after its index is read, so a later RSS row
-                                // pointing at the same report is skipped, and every entry after it
-                                // shifts one place down in ReportId but not in selectGroup.
-                                ReportId.Remove(logReportId);
+                                // The ID is cleared after its index is read, so a later RSS row
+                                // pointing at the same report is skipped, and ReportId stays
+                                // aligned with selectGroup.
+                                ReportId[ReportValue] = null;
 
                                 strStrong = "UPDATE tbl_RptQueue SET CustomData = 'RssFeedName=" + EscapeSql(rssFeedsName) + ";StandardColumns=;Threshold=-1;SystemMode=" + EscapeSql(Convert.ToString(selectGroup[ReportValue])) + "' WHERE ID = " + Convert.ToInt32(logReportId) + "";
                                 strStrong1 = "UPDATE tbl_rss_Configuration set EvtAnalysis_id =" + Convert.ToInt32(logReportId) + " WHERE Title ='" + EscapeSql(configTitleArr[0]) + "^" + EscapeSql(configTitleArr[1]) + "'";
@@ -709,10 +700,7 @@ namespace EtExportImport
                             {
                                 int ReportValue = ReportId.IndexOf(logReportId);
 
-                                // This pass does not remove IDs, so it reads selectGroup one slot
-                                // earlier than InsertRssFeedValues does; with a ReportValue of 0
-                                // the index is -1 and the row's update fails into the catch.
-                                strStrong = "UPDATE tbl_RptQueue SET CustomData = 'RssFeedName=" + EscapeSql(rssFeedsName) + ";StandardColumns=;Threshold=-1;SystemMode=" + EscapeSql(Convert.ToString(selectGroup[ReportValue-1])) + "' WHERE ID = " + Convert.ToInt32(logReportId) + "";
+                                strStrong = "UPDATE tbl_RptQueue SET CustomData = 'RssFeedName=" + EscapeSql(rssFeedsName) + ";StandardColumns=;Threshold=-1;SystemMode=" + EscapeSql(Convert.ToString(selectGroup[ReportValue])) + "' WHERE ID = " + Convert.ToInt32(logReportId) + "";
                                 Database.ExecuteNonQuery(strStrong, DatabaseType.Odbc, ODBCdbArgs);
                             }
                         }
@@ -796,8 +784,8 @@ namespace EtExportImport
                 if (stdChapter.Length == 1)
                 {
                     chapterId = Convert.ToInt32(stdChapter);
-                    valueUpdated = GetVirtualPath4ReportId(reportType, chapterId, PATH_SEPARATOR);
                 }
+                valueUpdated = GetVirtualPath4ReportId(reportType, chapterId, PATH_SEPARATOR);
 
 
                 // Fixed paths for these built-in types override the looked-up one; a 106 type

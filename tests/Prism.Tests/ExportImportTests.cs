@@ -67,6 +67,37 @@ namespace Prism.Tests
             Assert.Contains("Threshold=-1", Queued(5, "CustomData"));
         }
 
+        [Fact]
+        public void EveryRowIsMigratedAndRssLinksKeepEachReportsSystemMode()
+        {
+            TestDb.Reset();
+            TestDb.Exec(TestDb.Issdb,
+                "INSERT INTO Cnfg_Reports_Group_Mast VALUES (20,'Custom',21),(21,'Operations',1)",
+                "INSERT INTO Cnfg_RptGroup_SubGroup_Rel VALUES (20,21)",
+                "INSERT INTO Cnfg_Reports_Mast VALUES (104,'Usage',1)",
+                "INSERT INTO Cnfg_Reports_Group_Rel VALUES (104,20)",
+                "INSERT INTO tbl_rss_feeds VALUES (7,'Feed'),(8,'Elc')",
+                "INSERT INTO Evtrpt_Config (Sch_id, Report_Title) VALUES ('Plain','Old'),('A^1700000001_1','One'),('B^1700000002_1','Two')",
+                "INSERT INTO tbl_elcRptQueue (ID) VALUES (9)",
+                "INSERT INTO tbl_rss_Configuration (Rss_Config_Id, Title, Rss_Feed_Id, EvtAnalysis_id, AddedDate) VALUES (1,'Plain',7,NULL,NULL),(2,'A^1700000001_1',7,NULL,NULL),(3,'B^1700000002_1',7,NULL,NULL),(4,'Elc',8,9,'2023-11-14 22:15:00')");
+            Queue(1, 104, "", "", "'x'", 1);
+            Queue(2, 101, "", "1", Custom, 2);
+            Queue(3, 102, "4624,x", "0", Custom, 3);
+            Queue(4, 104, "", "", "'RssFeedName=;StandardColumns=;Threshold=5;SystemMode=2'", 1700000001);
+            Queue(5, 104, "", "", "'RssFeedName=;StandardColumns=;Threshold=5;SystemMode=3'", 1700000002);
+            Queue(6, 104, "", "", "'RssFeedName=;StandardColumns=;Threshold=5;SystemMode=4'", 1700000100);
+
+            new VirutalPath().InsertVirtulPathReportDb();
+
+            Assert.Equal("Operations~Custom~Usage", Queued(1, "VirtualReportPath"));
+            Assert.Equal("106", Queued(2, "ReportType"));
+            Assert.Equal("", Queued(2, "System_Groups"));
+            Assert.Contains("<EventID>4624</EventID>", Queued(3, "FilterParams"));
+            Assert.EndsWith("RssFeedName=Feed;StandardColumns=;Threshold=-1;SystemMode=2", Queued(4, "CustomData"));
+            Assert.EndsWith("RssFeedName=Feed;StandardColumns=;Threshold=-1;SystemMode=3", Queued(5, "CustomData"));
+            Assert.EndsWith("RssFeedName=Elc;StandardColumns=;Threshold=-1;SystemMode=4", Queued(6, "CustomData"));
+        }
+
         [Theory]
         [InlineData("Operations~Logs", 3)]
         [InlineData("Compliance~PCI", 4)]
