@@ -55,7 +55,8 @@ namespace ReporterService
 				currentThreadId = System.Threading.Thread.CurrentThread.GetHashCode();
 
 				// The hash code can repeat for a reused thread, so a stale entry is removed before
-				// the new one is added.
+				// the new one is added. Writers and enumerations of the table hold its SyncRoot.
+				lock(ThreadRecord.SyncRoot)
 				if(ThreadRecord.Contains(currentThreadId))
 					ThreadRecord.Remove(currentThreadId);
 
@@ -67,6 +68,7 @@ namespace ReporterService
 				threadData.QueType = this.Queue.QueueType;
 
 
+				lock(ThreadRecord.SyncRoot)
 				ThreadRecord.Add(currentThreadId, threadData);
 
 				ReportStatus Status = ReportStatus.Initialize;
@@ -96,6 +98,7 @@ namespace ReporterService
 			{
 				// The entry is removed even when processing throws, so cancel checks never query
 				// for a finished job.
+				lock(ThreadRecord.SyncRoot)
 				if(ThreadRecord.Contains(currentThreadId))
 				ThreadRecord.Remove(currentThreadId);
 
@@ -128,6 +131,7 @@ namespace ReporterService
 			string QueueIDs = string.Empty;
 			CurrentThreadData threadData;
 
+			lock(ThreadRecord.SyncRoot)
 			foreach(DictionaryEntry record in ThreadRecord)
 			{
 				threadData	= (CurrentThreadData)ThreadRecord[record.Key];
@@ -147,10 +151,13 @@ namespace ReporterService
 
 				Reader = Database.ExecuteReader(DatabaseArgs);
 
+				try
+				{
 				while(Reader.Read())
 				{
 					// The keys are copied into a new list because assigning ThreadRecord[key]
 					// while enumerating the Hashtable itself would invalidate the enumerator.
+					lock(ThreadRecord.SyncRoot)
 					foreach(object key in new ArrayList(ThreadRecord.Keys))
 					{
 						threadData	= (CurrentThreadData)ThreadRecord[key];
@@ -164,8 +171,11 @@ namespace ReporterService
 
 					}
 				}
-
-				Reader.Close();
+				}
+				finally
+				{
+					Reader.Close();
+				}
 			}
 			else
 				return;
