@@ -110,6 +110,7 @@ namespace ETDiagnosticTool
 			RegistryKey key = Registry.LocalMachine.OpenSubKey(regPath); 
 			if(key != null)
 			{
+				key.Close();
 				// When the manager key exists, a licence with company and user both set to "PULSE"
 				// gives the window its Pulse title.
 				if(this.LicCompany.Text == "PULSE" && this.LicUser.Text == "PULSE")
@@ -476,6 +477,7 @@ namespace ETDiagnosticTool
 						}
 						catch(SmtpException ex)
 						{
+							mailMsg.Dispose();
 							// The top-level SmtpException message is often generic. The inner
 							// exception usually carries the socket or server reply, so both are
 							// shown when present.
@@ -641,13 +643,15 @@ namespace ETDiagnosticTool
 							}
 
 							ArrayList attachments =GetAttachmentsList();
-							try
+							// A file that cannot be copied is left out and named in the message.
+							string notCopied = "";
+							for(int drag = 0; drag < attachments.Count; drag++)
 							{
-								for(int drag = 0; drag < attachments.Count; drag++)
-								{
-									string srcPath, destPath;
+								string srcPath, destPath;
 
-									srcPath = attachments[drag].ToString();
+								srcPath = attachments[drag].ToString();
+								try
+								{
 									// destPath keeps its leading backslash so it can be joined
 									// directly onto outputFilePath.
 									destPath = srcPath.Substring(srcPath.LastIndexOf("\\"));
@@ -683,8 +687,11 @@ namespace ETDiagnosticTool
 										System.IO.File.Copy(srcPath, outputFilePath + destPath, true);
 									}
 								}
+								catch(Exception ex)
+								{
+									notCopied += "\n" + srcPath + ": " + ex.Message;
+								}
 							}
-							catch{}
 
 							// added to avoid "accessdenied" exception
 							if(System.IO.File.Exists(temZipFilePath) == true)
@@ -743,6 +750,10 @@ namespace ETDiagnosticTool
 								else
 								{
 									msg = msg + "support@diagvendor.example";
+								}
+								if(notCopied != "")
+								{
+									msg = msg + "\n\nNot included:" + notCopied;
 								}
 								MessageBox.Show(msg, cbInstalledProd.Text + " Diagnostics", MessageBoxButtons.OK, MessageBoxIcon.Information);
 							}

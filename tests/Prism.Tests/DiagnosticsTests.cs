@@ -139,6 +139,16 @@ namespace Prism.Tests
                 Assert.StartsWith("Problem Description:\r\n---------------------------------\r\nReports stopped", info);
                 Assert.Contains("Install Folder: " + install, info);
             }
+
+            Click("btnBack_Click");
+            description.Text = "Locked log";
+            fileDialog = Get<SaveFileDialog>("saveFileDlg");
+            fileName = zip = Path.Combine(install, "out", "locked.zip");
+            using (File.Open(Path.Combine(install, "Logs", "manager.log"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                Click("btnBack_Click");
+            Assert.Contains("Not included:\n" + install + "\\Logs\\manager.log", messages.Last());
+            using (ZipArchive archive = ZipFile.OpenRead(zip))
+                Assert.Equal(new[] { "JalvevoProductInfo.txt", "trace.txt" }, archive.Entries.Select(entry => entry.Name).OrderBy(name => name));
         }
 
         [Fact]
