@@ -63,6 +63,18 @@ namespace Prism.Tests
             Assert.Equal("Empty Group (Not Installed)", empty.Text);
             MouseCheck(tree, empty);
             Assert.False(empty.Checked);
+
+            TestDb.Exec(TestDb.Issdb, "INSERT INTO Group_Master VALUES (4,'Storage',1)", "INSERT INTO Category_Group VALUES (13,'Quota')", "INSERT INTO Category_Group_Relation VALUES (13,4)");
+            tree = Tree(EVT_TREE_TYPES.CATAGORY_TREE, "");
+            TreeNode storage = Node(tree.Nodes, "Storage");
+            storage.Expand();
+            MouseCheck(tree, storage.Nodes[0]);
+            storage.Collapse();
+            storage.Expand();
+            Assert.True(Node(storage.Nodes, "Quota").Checked);
+
+            TestDb.Exec(TestDb.Issdb, "DELETE FROM Group_Master");
+            Assert.Empty(Tree(EVT_TREE_TYPES.CATAGORY_TREE, "").Nodes);
         }
 
         [Fact]
@@ -98,6 +110,14 @@ namespace Prism.Tests
             TreeNode desktops = Node(tree.Nodes, "Desktops");
             desktops.Expand();
             Assert.NotEqual(Color.Blue, Node(desktops.Nodes, "PC7").ForeColor);
+
+            tree = new EvtTreeView { _TreeType = EVT_TREE_TYPES.DOMAIN_TREE };
+            tree.CreateControl();
+            tree.CreateTree();
+            servers = Node(tree.Nodes, "Servers");
+            servers.Expand();
+            Assert.Equal(new[] { "WEB1", "DB1" }, servers.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.All(servers.Nodes.Cast<TreeNode>(), n => Assert.Equal(Color.Blue, n.ForeColor));
         }
 
         [Fact]

@@ -55,9 +55,9 @@ namespace PrismControls
 			{
 				TreeNode node=e.Node;
 				string Tag=node.Tag.ToString();
-				// An empty tag marks the display root, which is never reloaded; a folder that
-				// already has one real child is reloaded too.
-				if(Tag.Trim()!="" && node.Nodes.Count==1 )
+				// An empty tag marks the display root, which is never reloaded; only a folder whose
+				// one child is the placeholder (tag -1) is loaded.
+				if(Tag.Trim()!="" && node.Nodes.Count==1 && Equals(node.Nodes[0].Tag,-1))
 				{
 					node.Nodes.Clear();
 					initNodes(node);
@@ -167,14 +167,14 @@ namespace PrismControls
 			public string _DsnName
 			{
 				get{return this.dsnName;}
-				// The new value is stored before validation, so an invalid name stays set even
-				// though the setter throws.
+				// The new value is stored only once it is valid.
 				set
-				{	this.dsnName=value;
-					if(!TreeUtility.IsValidDSN(this.dsnName))
+				{
+					if(!TreeUtility.IsValidDSN(value))
 					{
 						throw new System.ArgumentException("Invalid Dsn Name:"+value);
 					}
+					this.dsnName=value;
 				}
 			}
 
@@ -414,12 +414,12 @@ namespace PrismControls
 							//Apply Colors If Domain Tree
 							if(this.m_TreeType==EVT_TREE_TYPES.DOMAIN_TREE)
 							{
-								// The node is not yet in a tree here, so Remove has no effect;
-								// unmanaged leaves are still added below.
+								// The node is not yet in a tree here, so an unmanaged leaf is
+								// skipped instead of added.
 								if(this.isManaged(eN.Name))
 									node.ForeColor=this._managedForeColor;
 								else if(this._managedOnly)
-									node.Remove();
+									continue;
 							}
 							node.Checked=isSelected(eN.Name);
 						}
@@ -586,7 +586,7 @@ namespace PrismControls
 				this.Nodes.Clear();
 				this.TU=new TreeUtility(this.dsnName);
 				TU.ManagedOnly=_managedOnly;
-				initNodes();
+				this.CreateTree(this.m_TreeType);
 			}
 		
 			/// <summary>
@@ -682,9 +682,9 @@ namespace PrismControls
 							childNode=transferSelected(node);
 						if(childNode.Nodes.Count>0)
 						{
-							// This overwrites the "SELECTED ..." text set above with the source
-							// node's text.
-							childNode.Text=node.Text;
+							// The display root keeps its "SELECTED ..." text.
+							if(tag.Trim()!="")
+								childNode.Text=node.Text;
 							childNode.ImageIndex=node.ImageIndex;
 							childNode.SelectedImageIndex=node.SelectedImageIndex;
 							destinationTreeView.Nodes.Add(childNode);

@@ -103,6 +103,9 @@ namespace PrismControls
 			}
 			catch(Exception e)
 			{
+				// openConnection keeps the connection it opened in the cnn field.
+				if(cnn!=null)
+					cnn.Close();
 				throw(e);
 			}
 		}
@@ -164,9 +167,9 @@ namespace PrismControls
 			dbCmd.Connection=cnn;
 			try
 			{
-				string resultString=dbCmd.ExecuteScalar().ToString();
-				// A DBNull result becomes an empty string and maps to 0; non-numeric text such as
-				// "abc" makes Convert.ToInt32 throw.
+				string resultString=Convert.ToString(dbCmd.ExecuteScalar());
+				// No row or a DBNull result becomes an empty string and maps to 0; non-numeric text
+				// such as "abc" makes Convert.ToInt32 throw.
 				if(resultString.Trim()!="") 
 				{
 					result=Convert.ToInt32(resultString);

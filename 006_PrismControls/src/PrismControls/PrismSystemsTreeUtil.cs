@@ -350,6 +350,7 @@ namespace PrismControls
 				}
 				catch
 				{
+					openingCon.Close();
 					throw;
 				}
 			}
@@ -368,6 +369,7 @@ namespace PrismControls
 				}
 				catch
 				{
+					openingCon.Close();
 					throw;
 				}
 

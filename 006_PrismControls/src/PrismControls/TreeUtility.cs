@@ -201,6 +201,7 @@ namespace PrismControls
 					EvtNode nodeObj = new EvtNode(nodeText, tag, isParent);
 					siblingList.Add(nodeObj);
 				}
+				dataReaderObj.Close();
 
 				// The synthetic "Default Group" is added after the sorted groups, and only to the
 				// root list, when some system belongs to no group.
@@ -282,11 +283,11 @@ namespace PrismControls
 					finally
 					{
 						dataReaderObj.Close();
-                        // count advances only when a reader was returned, because it sits inside
-                        // the null check.
-                        count++;
 					} 
 				}
+				// count advances even when a query returns no reader, so the second query is
+				// always the category list.
+				count++;
 			}
 			return siblingList;
 		}
@@ -347,6 +348,7 @@ namespace PrismControls
 						EvtNode nodeObj = new EvtNode(nodeText, tag, isParent);
 						siblingList.Add(nodeObj);
 					}
+					dataReaderObj.Close();
 				}
 				// count advances even when a query returns no reader, so the second query is still
 				// treated as the group list.
@@ -376,6 +378,7 @@ namespace PrismControls
                     string systemName = dataReaderObj["System_Name"].ToString();
 					systemsList.Add(systemName);
 				}
+				dataReaderObj.Close();
 			}
             return systemsList;
 		}
@@ -411,14 +414,15 @@ namespace PrismControls
 		{
 			bool found =  false;
 			RegistryKey localKey =  Registry.LocalMachine;
-			// Only machine-wide DSNs registered under HKLM are searched, and the name must match
-			// exactly, including case.
+			// Only machine-wide DSNs registered under HKLM are searched; like ODBC, the name is
+			// matched without regard to case.
 			localKey = localKey.OpenSubKey(@"SOFTWARE\ODBC\ODBC.INI");
 			string[] dsns = localKey.GetSubKeyNames();
+			localKey.Close();
 
 			foreach (string dsn in dsns)
 			{
-				if (dsn == dsnName) 
+				if (string.Equals(dsn, dsnName, StringComparison.OrdinalIgnoreCase)) 
 				{
 					found = true;
 					break;
