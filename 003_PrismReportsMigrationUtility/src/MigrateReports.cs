@@ -201,6 +201,10 @@ namespace Prism.Reports.MigrationUtility
                 return path;
             }
             catch { }
+            finally
+            {
+                ManagerSubKey.Close();
+            }
             // This branch is reached only when reading the value failed; a successful read returns
             // before the root key is closed.
             if (key != null)

@@ -218,8 +218,9 @@ namespace Prism.Reports.MigrationUtility
             PmsDocumentProperties doc = null;
             doc = new PmsDocumentProperties(fileName);
             // The comment text is taken up to the first ":\n", and then "\nAdded by" is removed. A
-            // note without ":\n" makes IndexOf return -1, and Substring then throws.
-            doc.Comment = notesDesc.Substring(0, notesDesc.IndexOf(":\n")).Replace("\nAdded by", "");
+            // note without ":\n" is taken whole.
+            int end = notesDesc.IndexOf(":\n");
+            doc.Comment = (end < 0 ? notesDesc : notesDesc.Substring(0, end)).Replace("\nAdded by", "");
             doc.Update();          
         }
 
@@ -812,7 +813,7 @@ namespace Prism.Reports.MigrationUtility
                 {
                     systems.Append(",");
                 }
-                systems.Append(dr["Group_Name"]);
+                systems.Append(dr["System_Name"]);
             }
 
             // "Default" inside a list also pulls in module systems that belong to no group.
@@ -826,7 +827,7 @@ namespace Prism.Reports.MigrationUtility
                     {
                         systems.Append(",");
                     }
-                    systems.Append(dr["Group_Name"]);
+                    systems.Append(dr["System_Name"]);
                 }
             } 
             return systems.ToString();
@@ -1113,16 +1114,13 @@ namespace Prism.Reports.MigrationUtility
             }
             else
             {
-                // Rows are renamed by position, not by matching name. With three rows, the first
-                // becomes "Logs" and the rest follow in order. More than three rows would index
-                // past the end of the array and throw.
-                int i=0;
+                // Each row is renamed to the title its own name matches, in that title's casing.
                 foreach (DataRow dr in dt.Rows)
                 {
                     int ID = Convert.ToInt32(dr[DB_QUEUEID].ToString());
-                    selectCommandText = "UPDATE Favorites SET FavName = '" + reportMatchTitles[i] + "',VirtualPath = '" + reportMatchTitles[i] + "',FavoriteType = " + 0 + " WHERE ID = " + ID + "";
+                    string title = Array.Find(reportMatchTitles, match => match.Equals(dr["FavName"].ToString(), StringComparison.OrdinalIgnoreCase));
+                    selectCommandText = "UPDATE Favorites SET FavName = '" + title + "',VirtualPath = '" + title + "',FavoriteType = " + 0 + " WHERE ID = " + ID + "";
                     Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams);
-                    i++;
                 }
             }
             dt.Dispose();
@@ -1459,7 +1457,8 @@ namespace Prism.Reports.MigrationUtility
             {
                 logError.ErrorMessage = "tbl_Columns table Name  already present ";
                 logError.LogErrorInfo();
-                // On failure this returns before Close, leaving the connection open.
+                objAccessConn.Close();
+                objAccessConn.Dispose();
                 return false;
             }
             objAccessConn.Close();
@@ -1498,12 +1497,9 @@ namespace Prism.Reports.MigrationUtility
                 // in "_12.pdf" this slice is "xxx_12.pdf", and the text after the underscore, with
                 // the extension removed, is parsed as the site id.
                 compareStr = compareStr.Substring(compareStr.Length - 10);
-                //there is no site id present in the report
-                if (compareStr.Contains("_"))
+                //there is no site id present in the report, or a non-numeric one such as "abc" in "x_abc.pdf"
+                if (compareStr.Contains("_") && Int64.TryParse(compareStr.Substring(compareStr.IndexOf("_") + 1).Replace(DotExtension, ""), out sessionId))
                 {
-                    // A non-numeric remainder, such as "abc" in "x_abc.pdf", makes Convert.ToInt64
-                    // throw. Nothing in this method catches that exception.
-                    sessionId = Convert.ToInt64(compareStr.Substring(compareStr.IndexOf("_") + 1).Replace(DotExtension, ""));
                     //If client ID  not exists the default path for report ...EtConsolePath\Documents and Setting
                     if (sessionId != 0)
                     {
@@ -1517,6 +1513,7 @@ namespace Prism.Reports.MigrationUtility
                             // reads it as the fallback target.
                             siteIdNotPresent = EtConsolePath + "\\Local\\SiteID_" + sessionId;
                             Files.CreateDirectory(siteIdNotPresent);
+                            clientfullpath = siteIdNotPresent;
                         }
                     }
                     else//report contains 0 
@@ -1527,15 +1524,13 @@ namespace Prism.Reports.MigrationUtility
                 }
                 else
                 {
-                    // exception case
+                    // exception case: the file is left where it is
                     logError.ErrorMessage = "No site id present in the Report path";
                     logError.LogErrorInfo();
+                    continue;
                 }
 
 
-                // This runs even when the file name has no underscore. In that case clientfullpath
-                // still holds the previous file's folder, or null on the first file, so the
-                // "\\Enterprise" suffix is appended to whichever of those it holds.
                 clientfullpath = CreateRootFolder(clientfullpath);
                 // This call searches the whole ini folder for "*_<id>.pdf", so every old file
                 // carrying the same site id is processed again for each matching file in the outer
@@ -1556,9 +1551,8 @@ namespace Prism.Reports.MigrationUtility
             compareStr = fileInfo.ToString();
             compareStr = compareStr.Substring(compareStr.Length - 10);
 
-            if (compareStr.Contains("_"))
+            if (compareStr.Contains("_") && Int64.TryParse(compareStr.Substring(compareStr.IndexOf("_") + 1).Replace(DotExtension, ""), out sessionId))
             {
-                sessionId = Convert.ToInt64(compareStr.Substring(compareStr.IndexOf("_") + 1).Replace(DotExtension, ""));
                 if (sessionId != 0)
                 {
                     siteName = GetSiteName(sessionId, EtConsolePath);
@@ -1627,10 +1621,10 @@ namespace Prism.Reports.MigrationUtility
             try
             {
                 dt = Database.GetDataTable(selectCommandText, DatabaseType.MsJet, dbParams);
-                // The native export and import run only when tbl_RptQueue is empty. The temporary
-                // .issch file in the startup folder carries the old schedules into the new table
-                // and is deleted afterward.
-                if (dt.Rows.Count == 0)
+                // The native export and import run only when tbl_RptQueue holds no rows but the
+                // built-in default reports. The temporary .issch file in the startup folder carries
+                // the old schedules into the new table and is deleted afterward.
+                if (!CheckForRecordsTblRptQueueTable())
                 {
                     param.Name = "ALL";
                     string supportFolder = Application.StartupPath;
@@ -2250,9 +2244,9 @@ namespace Prism.Reports.MigrationUtility
                             Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams);
                             if (enterprise == 1)
                             {
-                                // LogId is used as the queue ID here when Enterprise is reset to
-                                // 0.
-                                selectCommandText = "UPDATE tbl_RptQueue SET Enterprise = 0" + "  WHERE  ID = " + logId;
+                                // The summary row's QueId names the queue row whose Enterprise is
+                                // reset to 0.
+                                selectCommandText = "UPDATE tbl_RptQueue SET Enterprise = 0" + "  WHERE  ID IN (SELECT QueId FROM tbl_RptSummary WHERE LogId = " + logId + ")";
                                 Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams);
                             }
                         }

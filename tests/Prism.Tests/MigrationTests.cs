@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using PdfSharp.Pdf;
@@ -67,8 +68,12 @@ namespace Prism.Tests
             Pdf("old/Log Volume^0^x^1700000000_0.pdf");
             Pdf("old/All error events^1^x^1700000100_0.pdf");
             TestDb.Exec(TestDb.Reports, "INSERT INTO tbl_RptQueue (ID, ReportTitle, AddDateTime) VALUES (7,'Log Volume',1700000000),(8,'All error events',1700000100)");
+            string log = Path.Combine(folder, "issexim.log");
+            Environment.SetEnvironmentVariable("ISSEXIM_LOG", log);
 
             Assert.True(new MigrateReports().UpdateConfigNMigrateReports(12));
+            Environment.SetEnvironmentVariable("ISSEXIM_LOG", null);
+            Assert.Contains("issExImExportSchRpt ALL", File.ReadAllText(log));
 
             Assert.Equal(Path.Combine(folder, "archive") + "\\ReportData", Config("ReportDataCachePath"));
             Assert.Equal("0", Config("ReportDataPurgeFreq"));
@@ -84,10 +89,12 @@ namespace Prism.Tests
         {
             string install = Install("2");
             Pdf("old/Log Volume^0^x^1700000000_3.pdf");
-            TestDb.Exec(TestDb.Reports, "INSERT INTO tbl_RptQueue (ID, ReportTitle, AddDateTime) VALUES (7,'Log Volume',1700000000)");
+            Pdf("old/All error events^0^x^1700000100_9.pdf");
+            Pdf("old/Log Volume^0^x^1700000200_ab.pdf");
+            TestDb.Exec(TestDb.Reports, "INSERT INTO tbl_RptQueue (ID, ReportTitle, AddDateTime) VALUES (7,'Log Volume',1700000000),(8,'All error events',1700000100)");
             TestDb.Exec(TestDb.Issdb, "INSERT INTO MP_Client_Detail VALUES (3,'Branch',''),(4,'Other','')");
             Assert.True(new Migration().StartMigration(Path.Combine(folder, "old"), Path.Combine(install, "Reports"), 12));
-            Assert.Equal(new[] { "Branch/Enterprise/Operations/Scheduled/Log Volume^7^1700000000.pdf" }, Files(Path.Combine(install, "Reports")));
+            Assert.Equal(new[] { "Branch/Enterprise/Operations/Scheduled/Log Volume^7^1700000000.pdf", "Local/SiteID_9/Enterprise/Operations/Scheduled/All error events^8^1700000100.pdf" }, Files(Path.Combine(install, "Reports")));
         }
 
         [Fact]
@@ -155,6 +162,25 @@ namespace Prism.Tests
             Assert.Equal("", TestDb.Scalar(TestDb.Reports, "SELECT VirtualReportPath FROM tbl_RptQueue WHERE ID=3"));
             Assert.Equal("Operations:Disk Space", TestDb.Scalar(TestDb.Reports, "SELECT FavName FROM Favorites WHERE ID=1"));
             Assert.Equal("keep", TestDb.Scalar(TestDb.Reports, "SELECT FavName FROM Favorites WHERE ID=2"));
+
+            TestDb.Exec(TestDb.Reports, "INSERT INTO Favorites (ID, FavName) VALUES (3,'log volume'),(4,'logs')");
+            typeof(Migration).GetMethod("PopulateFavorites", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(migration, null);
+            Assert.Equal("Log Volume", TestDb.Scalar(TestDb.Reports, "SELECT FavName FROM Favorites WHERE ID=3"));
+            Assert.Equal("Logs", TestDb.Scalar(TestDb.Reports, "SELECT FavName FROM Favorites WHERE ID=4"));
+        }
+
+        [Fact]
+        public void EnterpriseElcReportMovesAndOnlyItsQueueRowIsReset()
+        {
+            Pdf("bob/r.pdf");
+            Directory.CreateDirectory(Path.Combine(folder, "Enterprise"));
+            TestDb.Exec(TestDb.Reports,
+                "INSERT INTO tbl_RptQueue (ID, AppId, Enterprise, TaskEntity, ReportType, QueueType, AddedBy) VALUES (5,10,1,'2',100,1,'bob'),(9,10,1,'1',100,1,'ann')",
+                "INSERT INTO tbl_RptSummary VALUES (9,5,'" + folder + "\\bob\\r.pdf')");
+            typeof(Migration).GetMethod("ImportELCFilesELCAnalysisReport", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new Migration(), null);
+            Assert.True(File.Exists(Path.Combine(folder, "Enterprise", "r.pdf")));
+            Assert.Equal("0", TestDb.Scalar(TestDb.Reports, "SELECT Enterprise FROM tbl_RptQueue WHERE ID=5"));
+            Assert.Equal("1", TestDb.Scalar(TestDb.Reports, "SELECT Enterprise FROM tbl_RptQueue WHERE ID=9"));
         }
 
         [Fact]
