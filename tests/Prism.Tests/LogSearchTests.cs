@@ -317,8 +317,23 @@ namespace Prism.Tests
             Assert.Equal("<html>\r\nPulse\r\n</html>" + Environment.NewLine, File.ReadAllText(Path.Combine(resources, "defaultAd.html")));
             Assert.Equal(DateTime.Now.Date.ToShortDateString(), Microsoft.Win32.Registry.LocalMachine.OpenSubKey(managerKey).GetValue("AdFileDownloadedDate"));
             ad.DownloadFile();
-            ad.Dispose();
             Assert.Equal("defaultAd.html", completed[2]);
+
+            System.Net.Sockets.TcpListener closed = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            closed.Stop();
+            foreach (string prefix in new[] { "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port + "/", ServeOnce("<html>\nNext\n</html>") })
+            {
+                typeof(AdFileDownLoadManager).GetField("_url", Private).SetValue(ad, prefix + "pulsead.html");
+                lock (completed)
+                {
+                    Call(ad, "downloadfile");
+                    Assert.True(Monitor.Wait(completed, 20000));
+                }
+            }
+            ad.Dispose();
+            Assert.Equal(new[] { "defaultAd.html", "pulsead.html" }, completed.Skip(3));
+            Assert.Equal("<html>\r\nNext\r\n</html>" + Environment.NewLine, File.ReadAllText(Path.Combine(resources, "defaultAd.html")));
         }
 
         [Fact]

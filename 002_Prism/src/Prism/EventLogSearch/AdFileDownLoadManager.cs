@@ -74,7 +74,7 @@ namespace Prism.EventLogSearch
             {
                 // The "PulseAd Interval" setting is in hours. For example, 0.5 gives a 30-minute
                 // tick. A missing or non-numeric value falls back to 24 hours.
-                double hours = System.Convert.ToDouble(ConfigurationManager.AppSettings["PulseAd Interval"].ToString());
+                double hours = System.Convert.ToDouble(ConfigurationManager.AppSettings["PulseAd Interval"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 MillisecondConvertor millisecondConvertorFromHours = MillisecondConvertor.GetMillisecondConvertorFromHours((float)hours);
                 _timer.Interval = millisecondConvertorFromHours.Value;
             }
@@ -122,11 +122,10 @@ namespace Prism.EventLogSearch
             }
             catch
             {
-                // Any setup failure sends subscribers back to the default page.
-                _fileName = "defaultAd.html";
-
+                // Any setup failure sends subscribers back to the default page; the next
+                // download still goes to the ad page's own file.
                 if (DownloadCompleted != null)
-                    DownloadCompleted(_fileName);
+                    DownloadCompleted("defaultAd.html");
             }
         }
 
@@ -188,14 +187,19 @@ namespace Prism.EventLogSearch
                 {
                     return false;
                 }
+                finally
+                {
+                    localkey.Close();
+                }
             }
         }
 
         private void client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            string completedFileName = _fileName;
             if (e.Error != null)
             {
-                _fileName = "defaultAd.html";
+                completedFileName = "defaultAd.html";
             }
             else
             {
@@ -245,7 +249,7 @@ namespace Prism.EventLogSearch
                 }
             }
             if (DownloadCompleted != null)
-                DownloadCompleted(_fileName);
+                DownloadCompleted(completedFileName);
         }
 
         public void Dispose()

@@ -17,7 +17,7 @@ namespace Prism.EventLogSearch {
         
         private bool _IsTimerActivated = true; public bool IsTimerActivated { get { return _IsTimerActivated; } set { _IsTimerActivated = value; } }
 
-        private int _timerIntervalMintues = 10; public int TimerIntervalMintues { get { return _timerIntervalMintues; } set { _timerIntervalMintues = value; } }
+        private int _timerIntervalMintues = 10; public int TimerIntervalMintues { get { return _timerIntervalMintues; } set { _timerIntervalMintues = value; _timer.Interval = MillisecondConvertor.GetMillisecondConvertorFromMintues(value).Value; } }
         
         private Timer _timer = new Timer();
 
@@ -38,8 +38,8 @@ namespace Prism.EventLogSearch {
             wk_Process.WorkerSupportsCancellation = true;
             _browser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(_browser_DocumentCompleted);
             _timer.Tick += new EventHandler(_timer_Tick);
-            // Interval is taken from the default of 10 minutes at construction; changing
-            // TimerIntervalMintues later does not reset the timer.
+            // Interval is taken from the default of 10 minutes at construction; setting
+            // TimerIntervalMintues later resets it.
             MillisecondConvertor millisecondConvertor = MillisecondConvertor.GetMillisecondConvertorFromMintues(_timerIntervalMintues);
             _timer.Interval = millisecondConvertor.Value;
             if (_IsTimerActivated) _timer.Start();
@@ -52,6 +52,9 @@ namespace Prism.EventLogSearch {
         }
 
         void wk_Process_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+            // The loaded table replaces the old one here, on the UI thread that filters it.
+            if (dtCommon != null) dtCommon.Rows.Clear();
+            dtCommon = (DataTable)e.Result;
             _dataLoaded = true;
         }
         /// <summary>
@@ -59,10 +62,9 @@ namespace Prism.EventLogSearch {
         /// IsTimerActivated is cleared.
         /// </summary>
         void wk_Process_DoWork(object sender, DoWorkEventArgs e) {
-            if (dtCommon != null) dtCommon.Rows.Clear();
             try {
                 AutosuggestData autosuggest = new AutosuggestData();
-                dtCommon = autosuggest.AutoData;
+                e.Result = autosuggest.AutoData;
 
             } catch {
                 wk_Process.CancelAsync(); _IsTimerActivated = false;

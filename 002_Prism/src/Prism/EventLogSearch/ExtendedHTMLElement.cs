@@ -17,7 +17,11 @@ namespace Prism.EventLogSearch
         {
             get
             {
-                return _htmlElement.GetAttribute("select()");
+                // The DOM selection bounds of the text box cut the selected part out of its value.
+                int start, end;
+                if (!int.TryParse(_htmlElement.GetAttribute("selectionStart"), out start) || !int.TryParse(_htmlElement.GetAttribute("selectionEnd"), out end))
+                    return string.Empty;
+                return _htmlElement.GetAttribute("value").Substring(start, end - start);
             }
         }
 

@@ -93,6 +93,8 @@ namespace Prism.EventLogSearch
             {
                 refineString = "";
             }
+            // A form shown with ShowDialog is not disposed by closing it.
+            refineForm.Dispose();
 
             return returnValues;
         }

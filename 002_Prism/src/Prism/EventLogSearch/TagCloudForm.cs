@@ -119,10 +119,16 @@ namespace Prism.EventLogSearch
             {
                 if (doc == null)
                 {
-                    // The document is written only after this navigation; it may still be null
-                    // right after the call, so the next blocks check again.
+                    // The document is written only after this navigation; while it is still null
+                    // right after the call, the cloud is built again once the page has loaded.
                     webEventTable.Navigate("about:blank");
                     doc = webEventTable.Document;
+                    if (doc == null)
+                    {
+                        webEventTable.DocumentCompleted -= webEventTable_DocumentCompleted;
+                        webEventTable.DocumentCompleted += webEventTable_DocumentCompleted;
+                        return;
+                    }
                 }
 
                 if (doc != null)
@@ -141,7 +147,8 @@ namespace Prism.EventLogSearch
                 if (doc != null)
                 {
                     // Wires one element per list item by id, tag1 through tagN counting from 1,
-                    // looked up in the document just written.
+                    // looked up in the document just written; the previous cloud's are released.
+                    lstTagsElement.Clear();
                     for (int i = 1; i <= _listBox.Items.Count; i++)
                     {
                         string strID = "tag" + i.ToString();
@@ -154,6 +161,14 @@ namespace Prism.EventLogSearch
                     }
                 }
             }
+        }
+
+        private void webEventTable_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+            webEventTable.DocumentCompleted -= webEventTable_DocumentCompleted;
+            doc = webEventTable.Document;
+            if (doc != null)
+                GetTagCloud();
         }
 
         private void element_Click(object sender, EventArgs e)

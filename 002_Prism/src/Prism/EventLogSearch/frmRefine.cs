@@ -68,8 +68,10 @@ namespace Prism.EventLogSearch
             this.wpRefineProcessing.RunWorkerCompleted += new RunWorkerCompletedEventHandler(wpRefineProcessing_RunWorkerCompleted);
             this.wpRefineProcessing.WorkerReportsProgress = true;
             this.wpRefineProcessing.WorkerSupportsCancellation = true;
-            // Loading starts before the form is shown. RunWorkerCompleted decides whether the
-            // refine panel or the tag cloud appears.
+            // Loading starts before the form is shown, so the handle that DoWork invokes on is
+            // made here. RunWorkerCompleted decides whether the refine panel or the tag cloud
+            // appears.
+            this.CreateHandle();
             this.wpRefineProcessing.RunWorkerAsync();
             this.Focus();
             this.lblProcessing.Text = "Loading Refine Information......";
@@ -100,6 +102,7 @@ namespace Prism.EventLogSearch
             this.wpRefineProcessing.RunWorkerCompleted += new RunWorkerCompletedEventHandler(wpRefineProcessing_RunWorkerCompleted);
             this.wpRefineProcessing.WorkerReportsProgress = true;
             this.wpRefineProcessing.WorkerSupportsCancellation = true;
+            this.CreateHandle();
             this.wpRefineProcessing.RunWorkerAsync();
             this.lblProcessing.Text = "Loading Tag Cloud......";
             this.Focus();
@@ -134,6 +137,10 @@ namespace Prism.EventLogSearch
                 this.Close();
                 return;
             }
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "Refine", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             if (!this.isOnlyTagCloud)
             {
                 this.ShowControls();
@@ -144,7 +151,8 @@ namespace Prism.EventLogSearch
 
         private void wpRefineProcessing_DoWork(object sender, DoWorkEventArgs e)
         {
-            this.InitializeControls();
+            // The lists and date pickers belong to the UI thread, so they are filled there.
+            this.Invoke(new MethodInvoker(this.InitializeControls));
         }
 
         private bool cancelRequest = false;
@@ -1202,7 +1210,9 @@ FROM Events e";
             // 
             // btnCancel
             // 
-            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            // No DialogResult of its own: btnCancel_Click closes the dialog, and only once loading
+            // has finished.
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnCancel.Location = new System.Drawing.Point(864, 388);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
