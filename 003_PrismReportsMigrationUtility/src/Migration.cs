@@ -1616,11 +1616,8 @@ namespace Prism.Reports.MigrationUtility
 
         private void ExportOldETReportFilesToNewETReports()
         {
-            DataTable dt = new DataTable();
-            string selectCommandText = "SELECT * FROM " + DB_TBLRPTCONFIG;
             try
             {
-                dt = Database.GetDataTable(selectCommandText, DatabaseType.MsJet, dbParams);
                 // The native export and import run only when tbl_RptQueue holds no rows but the
                 // built-in default reports. The temporary .issch file in the startup folder carries
                 // the old schedules into the new table and is deleted afterward.
