@@ -272,23 +272,21 @@ namespace Prism.Tests
 
         private static string ServeOnce(string body)
         {
-            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string prefix = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-            probe.Stop();
-            HttpListener server = new HttpListener();
-            server.Prefixes.Add(prefix);
+            System.Net.Sockets.TcpListener server = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
             server.Start();
-            server.BeginGetContext(result =>
+            server.BeginAcceptTcpClient(result =>
             {
-                HttpListenerResponse response = server.EndGetContext(result).Response;
-                byte[] bytes = System.Text.Encoding.ASCII.GetBytes(body);
-                response.ContentLength64 = bytes.Length;
-                response.OutputStream.Write(bytes, 0, bytes.Length);
-                response.Close();
-                server.Close();
+                using (System.Net.Sockets.TcpClient client = server.EndAcceptTcpClient(result))
+                using (Stream stream = client.GetStream())
+                {
+                    StreamReader request = new StreamReader(stream);
+                    while (!string.IsNullOrEmpty(request.ReadLine())) { }
+                    byte[] bytes = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body);
+                    stream.Write(bytes, 0, bytes.Length);
+                }
+                server.Stop();
             }, null);
-            return prefix;
+            return "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/";
         }
 
         [Fact]
