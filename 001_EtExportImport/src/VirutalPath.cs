@@ -35,7 +35,7 @@ namespace EtExportImport
         /// tables and then from the Group_Master hierarchy; a category can appear in both passes,
         /// and callers only read row 0.
         /// </summary>
-        private DataTable GetVirtualPath4Category(string category, string pathSeperator)
+        private DataTable GetVirtualPath4Category(string category, string pathSeparator)
         {
             DataTable virtualPathTable = new DataTable();
             virtualPathTable.Columns.Add("Category");
@@ -43,31 +43,31 @@ namespace EtExportImport
             DataRow dataRow = null;
             IDataReader dr = null;
             string virtualPath = null;
-            string groupName = null;
-            string reportsStr = "Reports" + pathSeperator;
+            string sqlString = null;
+            string reportsStr = "Reports" + pathSeparator;
             DatabaseParams dbArgs = new DatabaseParams();
             dbArgs.DSN = "Issdb";
 
             #region
 
-            groupName = "SELECT CG.Category_Name, RGM.GroupId, RGM.GroupName, RGSR.ParentId, Cnfg_RGM.GroupName ";
-            groupName += "FROM (((Category_Group AS CG INNER JOIN Cnfg_RptGroup_Catgories_Rel ON CG.Category_ID = Cnfg_RptGroup_Catgories_Rel.CategoryId) ";
-            groupName += "INNER JOIN Cnfg_Reports_Group_Mast AS RGM ON Cnfg_RptGroup_Catgories_Rel.RptGroupId = RGM.GroupId) ";
-            groupName += "INNER JOIN Cnfg_RptGroup_SubGroup_Rel AS RGSR ON RGM.GroupId = RGSR.GroupId) ";
-            groupName += "INNER JOIN Cnfg_Reports_Group_Mast AS Cnfg_RGM ON RGSR.ParentId = Cnfg_RGM.GroupId ";
+            sqlString = "SELECT CG.Category_Name, RGM.GroupId, RGM.GroupName, RGSR.ParentId, Cnfg_RGM.GroupName ";
+            sqlString += "FROM (((Category_Group AS CG INNER JOIN Cnfg_RptGroup_Catgories_Rel ON CG.Category_ID = Cnfg_RptGroup_Catgories_Rel.CategoryId) ";
+            sqlString += "INNER JOIN Cnfg_Reports_Group_Mast AS RGM ON Cnfg_RptGroup_Catgories_Rel.RptGroupId = RGM.GroupId) ";
+            sqlString += "INNER JOIN Cnfg_RptGroup_SubGroup_Rel AS RGSR ON RGM.GroupId = RGSR.GroupId) ";
+            sqlString += "INNER JOIN Cnfg_Reports_Group_Mast AS Cnfg_RGM ON RGSR.ParentId = Cnfg_RGM.GroupId ";
             // A comma-separated category list turns into an IN list here, e.g. "A,B" becomes IN
             // ('A','B').
-            groupName += "WHERE CG.Category_Name IN ('" + EscapeSql(category).Replace(",", "','") + "')";
-            groupName += "ORDER BY CG.Category_Name";
+            sqlString += "WHERE CG.Category_Name IN ('" + EscapeSql(category).Replace(",", "','") + "')";
+            sqlString += "ORDER BY CG.Category_Name";
 
-            dr = Database.ExecuteReader(groupName, DatabaseType.Odbc, dbArgs, true);
+            dr = Database.ExecuteReader(sqlString, DatabaseType.Odbc, dbArgs, true);
 
             while (dr.Read())
             {
                 dataRow = virtualPathTable.NewRow();
                 // The path is parent group, group, category; the "Reports~" prefix is stripped
                 // afterwards so paths rooted at the Reports group start one level lower.
-                virtualPath = dr[4].ToString() + pathSeperator + dr["GroupName"].ToString() + pathSeperator + dr["Category_Name"].ToString();
+                virtualPath = dr[4].ToString() + pathSeparator + dr["GroupName"].ToString() + pathSeparator + dr["Category_Name"].ToString();
                 dataRow["Category"] = dr["Category_Name"].ToString();
                 dataRow["VirtualPath"] = virtualPath.StartsWith(reportsStr) ? virtualPath.Substring(reportsStr.Length) : virtualPath;
                 virtualPathTable.Rows.Add(dataRow);
@@ -83,15 +83,15 @@ namespace EtExportImport
                 virtualPath = "";
                 // The field is cleared before each category because GetGroupName appends to it
                 // across recursive calls instead of building a local string.
-                this.groupName = "";
+                this.groupPath = "";
                 category = catArr[i];
-                groupName = "SELECT CGR.Group_ID FROM Group_Master AS GM RIGHT JOIN (Category_Group AS CG INNER JOIN Category_Group_Relation AS CGR ON CG.Category_ID = CGR.Category_ID) ON GM.Group_ID = CGR.Group_ID WHERE CG.Category_Name IN ('" + EscapeSql(category) + "')";
-                string groupId = Database.ExecuteScalar(groupName, DatabaseType.Odbc, dbArgs);
-                if (!(groupId == null))
+                sqlString = "SELECT CGR.Group_ID FROM Group_Master AS GM RIGHT JOIN (Category_Group AS CG INNER JOIN Category_Group_Relation AS CGR ON CG.Category_ID = CGR.Category_ID) ON GM.Group_ID = CGR.Group_ID WHERE CG.Category_Name IN ('" + EscapeSql(category) + "')";
+                string groupId = Database.ExecuteScalar(sqlString, DatabaseType.Odbc, dbArgs);
+                if (groupId != null)
                 {
                     if (groupId.Length > 0)
                     {
-                        virtualPath += GetGroupName(groupId, dbArgs, pathSeperator);
+                        virtualPath += GetGroupName(groupId, dbArgs, pathSeparator);
                     }
                 }
                 // Categories with no Group_Master entry yield an empty path and get no row from
@@ -100,18 +100,18 @@ namespace EtExportImport
                 {
                     virtualPath += category;
 
-                    groupName = "SELECT RGCR.CatGroupId, RGCR.RptGroupParentId, RGM.GroupName, Cnfg_RGM.GroupName ";
-                    groupName += "FROM ((Cnfg_RptGroup_CatGroup_Rel AS RGCR INNER JOIN Cnfg_Reports_Group_Mast AS RGM ON RGCR.RptGroupParentId = RGM.GroupId) ";
-                    groupName += "INNER JOIN Cnfg_RptGroup_SubGroup_Rel AS RGSR ON RGM.GroupId = RGSR.GroupId) INNER JOIN Cnfg_Reports_Group_Mast AS Cnfg_RGM ON RGSR.ParentId = Cnfg_RGM.GroupId ";
-                    groupName += "WHERE RGCR.CatGroupId=" + minGroupId;
+                    sqlString = "SELECT RGCR.CatGroupId, RGCR.RptGroupParentId, RGM.GroupName, Cnfg_RGM.GroupName ";
+                    sqlString += "FROM ((Cnfg_RptGroup_CatGroup_Rel AS RGCR INNER JOIN Cnfg_Reports_Group_Mast AS RGM ON RGCR.RptGroupParentId = RGM.GroupId) ";
+                    sqlString += "INNER JOIN Cnfg_RptGroup_SubGroup_Rel AS RGSR ON RGM.GroupId = RGSR.GroupId) INNER JOIN Cnfg_Reports_Group_Mast AS Cnfg_RGM ON RGSR.ParentId = Cnfg_RGM.GroupId ";
+                    sqlString += "WHERE RGCR.CatGroupId=" + minGroupId;
 
-                    dr = Database.ExecuteReader(groupName, DatabaseType.Odbc, dbArgs, true);
+                    dr = Database.ExecuteReader(sqlString, DatabaseType.Odbc, dbArgs, true);
 
                     while (dr.Read())
                     {
                         // Each row read prepends its parent and group names, so with several rows
                         // the later ones end up outermost.
-                        virtualPath = dr[3].ToString() + pathSeperator + dr["GroupName"].ToString() + pathSeperator + virtualPath;
+                        virtualPath = dr[3].ToString() + pathSeparator + dr["GroupName"].ToString() + pathSeparator + virtualPath;
                     }
                     dr.Close();
 
@@ -127,13 +127,13 @@ namespace EtExportImport
             
         }
         private int minGroupId;
-        private string groupName = "";
+        private string groupPath = "";
         /// <summary>
-        /// Walks up Group_Master from groupId, prepending each Group_Name to the shared groupName
+        /// Walks up Group_Master from groupId, prepending each Group_Name to the shared groupPath
         /// field, so the result runs from the top ancestor down; for example a child "Web" under
         /// "Servers" gives "Servers~Web~". Recursion stops once Parent_ID is 1 or less.
         /// </summary>
-        private string GetGroupName(string groupId, DatabaseParams dbArgs,string pathSeperator)
+        private string GetGroupName(string groupId, DatabaseParams dbArgs,string pathSeparator)
         {
             IDataReader idr = null;
             int parentId = 0;
@@ -147,16 +147,16 @@ namespace EtExportImport
                 // call, which is the top ancestor below the root; GetVirtualPath4Category uses it
                 // to find the report group.
                 minGroupId = int.Parse(idr["Group_ID"].ToString());
-                groupName = idr["Group_Name"].ToString() + pathSeperator + groupName;
+                groupPath = idr["Group_Name"].ToString() + pathSeparator + groupPath;
 
             }
             idr.Close();
 
             if (parentId > 1)
             {
-                GetGroupName(parentId.ToString(), dbArgs, pathSeperator);
+                GetGroupName(parentId.ToString(), dbArgs, pathSeparator);
             }
-            return groupName;
+            return groupPath;
         }
 
 
@@ -165,9 +165,9 @@ namespace EtExportImport
         /// and up use the group directly. Only the first matching row is used, and any database
         /// error is logged and results in an empty string.
         /// </summary>
-        private string GetVirtualPath4ReportId(int reportId, int chapterId, string pathSeperator)
+        private string GetVirtualPath4ReportId(int reportId, int chapterId, string pathSeparator)
         {
-            DataTable VpathTableODBC = new DataTable();
+            DataTable virtualPathTable = new DataTable();
             DatabaseParams dbArgs = new DatabaseParams();
             dbArgs.DSN = "Issdb";
             string sqlString = string.Empty;
@@ -188,17 +188,17 @@ namespace EtExportImport
            "Cnfg_Reports_Group_Mast_1 ON Cnfg_RptGroup_SubGroup_Rel.ParentId = Cnfg_Reports_Group_Mast_1.GroupId) INNER " +
            "JOIN Cnfg_Reports_Chapters ON Cnfg_Reports_Mast.ReportId = Cnfg_Reports_Chapters.ReportId  WHERE (((Cnfg_Reports_Mast.ReportId)="
            + reportId + ") AND ((Cnfg_Reports_Chapters.ChapterId)=" + chapterId + "))";
-                        VpathTableODBC = Database.GetDataTable(sqlString, DatabaseType.Odbc, dbArgs);
-                        foreach (DataRow dr in VpathTableODBC.Rows)
+                        virtualPathTable = Database.GetDataTable(sqlString, DatabaseType.Odbc, dbArgs);
+                        foreach (DataRow dr in virtualPathTable.Rows)
                         {
                             // A parent named "Reports" is the root and is left out, so such paths
                             // begin at the group name, e.g. "Group~Report~Chapter".
                             if (!dr["ParentName"].ToString().Equals("Reports"))
                             {
-                                sb.Append(dr["ParentName"].ToString()); sb.Append(pathSeperator);
+                                sb.Append(dr["ParentName"].ToString()); sb.Append(pathSeparator);
                             }
-                            sb.Append(dr["GroupName"].ToString()); sb.Append(pathSeperator);
-                            sb.Append(dr["ReportName"].ToString()); sb.Append(pathSeperator);
+                            sb.Append(dr["GroupName"].ToString()); sb.Append(pathSeparator);
+                            sb.Append(dr["ReportName"].ToString()); sb.Append(pathSeparator);
                             sb.Append(dr["ChapterName"].ToString());
                             break;
                         }
@@ -214,14 +214,14 @@ namespace EtExportImport
         "Cnfg_Reports_Group_Mast.GroupId = Cnfg_RptGroup_SubGroup_Rel.GroupId) INNER JOIN Cnfg_Reports_Group_Mast AS " +
         "Cnfg_Reports_Group_Mast_1 ON Cnfg_RptGroup_SubGroup_Rel.ParentId = Cnfg_Reports_Group_Mast_1.GroupId  WHERE (((Cnfg_Reports_Mast.ReportId)="
         + reportId + "))";
-                        VpathTableODBC = Database.GetDataTable(sqlString, DatabaseType.Odbc, dbArgs);
-                        foreach (DataRow dr in VpathTableODBC.Rows)
+                        virtualPathTable = Database.GetDataTable(sqlString, DatabaseType.Odbc, dbArgs);
+                        foreach (DataRow dr in virtualPathTable.Rows)
                         {
                             if (!dr["ParentName"].ToString().Equals("Reports"))
                             {
-                                sb.Append(dr["ParentName"].ToString()); sb.Append(pathSeperator);
+                                sb.Append(dr["ParentName"].ToString()); sb.Append(pathSeparator);
                             }
-                            sb.Append(dr["RptGroupName"].ToString()); sb.Append(pathSeperator);
+                            sb.Append(dr["RptGroupName"].ToString()); sb.Append(pathSeparator);
                             sb.Append(dr["RptReportName"].ToString());
 
                             break;
@@ -238,11 +238,11 @@ namespace EtExportImport
         " INNER JOIN Cnfg_Reports_Group_Mast ON Cnfg_Reports_Group_Rel.GroupId = Cnfg_Reports_Group_Mast.GroupId) INNER " +
         "JOIN Cnfg_Reports_Chapters ON Cnfg_Reports_Mast.ReportId = Cnfg_Reports_Chapters.ReportId WHERE (((Cnfg_Reports_Mast.ReportId)="
         + reportId + ") AND ((Cnfg_Reports_Chapters.ChapterId)=" + chapterId + "))";
-                    VpathTableODBC = Database.GetDataTable(sqlString, DatabaseType.Odbc, dbArgs);
-                    foreach (DataRow dr in VpathTableODBC.Rows)
+                    virtualPathTable = Database.GetDataTable(sqlString, DatabaseType.Odbc, dbArgs);
+                    foreach (DataRow dr in virtualPathTable.Rows)
                     {
-                        sb.Append(dr["GroupName"].ToString()); sb.Append(pathSeperator);
-                        sb.Append(dr["ReportName"].ToString()); sb.Append(pathSeperator);
+                        sb.Append(dr["GroupName"].ToString()); sb.Append(pathSeparator);
+                        sb.Append(dr["ReportName"].ToString()); sb.Append(pathSeparator);
                         sb.Append(dr["ChapterName"].ToString());
                         break;
                     }
@@ -258,35 +258,31 @@ namespace EtExportImport
 
         }
         
-        private System.Collections.ArrayList ReportId = new System.Collections.ArrayList();
-        private System.Collections.ArrayList selectGroup = new System.Collections.ArrayList();
-        private void InsertSelectGroup()
+        private System.Collections.ArrayList reportIds = new System.Collections.ArrayList();
+        private System.Collections.ArrayList systemModes = new System.Collections.ArrayList();
+        private void ReadQueueSystemModes()
         {
-            DataTable dtbl = new DataTable();
-            DatabaseParams dbArgs = new DatabaseParams();
-            dbArgs.DSN = "Issdb";
-
-            DatabaseParams ODBCdbArgs = new DatabaseParams();
-            ODBCdbArgs.DSN = "ETReporterV1";
-            DataTable readReportNameData = new DataTable();
+            DatabaseParams reporterDbArgs = new DatabaseParams();
+            reporterDbArgs.DSN = "ETReporterV1";
+            DataTable queueRows = new DataTable();
 
             try
             {
                 string selectString = string.Empty;
 
                 selectString = "SELECT  * FROM tbl_RptQueue;";
-                readReportNameData = Database.GetDataTable(selectString, DatabaseType.Odbc, ODBCdbArgs);
-                foreach (DataRow dr in readReportNameData.Rows)
+                queueRows = Database.GetDataTable(selectString, DatabaseType.Odbc, reporterDbArgs);
+                foreach (DataRow dr in queueRows.Rows)
                 {
-                    string[] logValueData = dr["customdata"].ToString().Split('=');
+                    string[] customDataParts = dr["customdata"].ToString().Split('=');
                     // One entry per queue row, empty when CustomData has fewer than five '='
-                    // parts, so selectGroup stays aligned with ReportId by index.
-                    selectGroup.Add(logValueData.Length > 4 ? logValueData[4] : string.Empty);
+                    // parts, so systemModes stays aligned with reportIds by index.
+                    systemModes.Add(customDataParts.Length > 4 ? customDataParts[4] : string.Empty);
                     
                     // Every queue ID is recorded as a string, and the RSS passes compare against
                     // rdr["ID"].ToString(), so both sides must stay in string form for Contains
                     // and IndexOf to match.
-                    ReportId.Add(dr["ID"].ToString());
+                    reportIds.Add(dr["ID"].ToString());
                 }
             }
             catch (Exception ex)
@@ -302,7 +298,7 @@ namespace EtExportImport
         /// original System_Groups are replaced by the ones that still exist in Issdb, joined with
         /// ':'.
         /// </summary>
-        private void InsertFilterParamsForLogVolumeAnlysis()
+        private void InsertFilterParamsForLogVolumeAnalysis()
         {
             DatabaseParams dbArgs = new DatabaseParams();
             dbArgs.DSN = "ETReporterV1";
@@ -320,28 +316,28 @@ namespace EtExportImport
                 foreach (DataRow row in selectStringData.Rows)
                 {
 
-                    int ReportType = Convert.ToInt32(row["ReportType"].ToString());
-                    int ID = Convert.ToInt32(row["ID"].ToString());
+                    int reportType = Convert.ToInt32(row["ReportType"].ToString());
+                    int id = Convert.ToInt32(row["ID"].ToString());
 
-                    string[] systemGrupArry = row["System_Groups"].ToString().Split(':');
+                    string[] systemGroups = row["System_Groups"].ToString().Split(':');
                     selectGroupName = "";
 
                     #region
 
-                    for (int i = 0; i < systemGrupArry.Length; i++)
+                    for (int i = 0; i < systemGroups.Length; i++)
                     {
-                        DatabaseParams ODBCCustGdbArgs = new DatabaseParams();
-                        ODBCCustGdbArgs.DSN = "Issdb";
-                        DataTable ODBCCustGTable = new DataTable();
-                        string ODBCCustStrSelectQuery = "SELECT DISTINCT System_Group.Group_Name FROM System_Group INNER JOIN Module_Table ON " +
-                      "System_Group.System_Name = Module_Table.System_Name WHERE System_Group.Group_Name ='" + EscapeSql(systemGrupArry[i].ToString()) + "'";
+                        DatabaseParams issdbArgs = new DatabaseParams();
+                        issdbArgs.DSN = "Issdb";
+                        DataTable groupTable = new DataTable();
+                        string groupQuery = "SELECT DISTINCT System_Group.Group_Name FROM System_Group INNER JOIN Module_Table ON " +
+                      "System_Group.System_Name = Module_Table.System_Name WHERE System_Group.Group_Name ='" + EscapeSql(systemGroups[i]) + "'";
 
-                        ODBCCustGTable = Database.GetDataTable(ODBCCustStrSelectQuery, DatabaseType.Odbc, ODBCCustGdbArgs);
-                        if (ODBCCustGTable.Rows.Count > 0)
+                        groupTable = Database.GetDataTable(groupQuery, DatabaseType.Odbc, issdbArgs);
+                        if (groupTable.Rows.Count > 0)
                         {
-                            DataRow drCustomG = ODBCCustGTable.Rows[0];
+                            DataRow groupRow = groupTable.Rows[0];
 
-                            selectGroupName += drCustomG["Group_Name"].ToString() + ":";
+                            selectGroupName += groupRow["Group_Name"].ToString() + ":";
                         }
                         
                     }
@@ -353,17 +349,17 @@ namespace EtExportImport
 
                     #region
 
-                    string[] ary = row["CustomData"].ToString().Split(';');
+                    string[] customDataFields = row["CustomData"].ToString().Split(';');
                     // The third ';' field of CustomData is read as a key=value pair; a value
                     // containing "-1" leaves the row untouched.
-                    string ass = ary[2].ToString();
-                    ary = ass.Split('=');
+                    string thresholdField = customDataFields[2];
+                    customDataFields = thresholdField.Split('=');
 
-                    if (ary.Length > 1)
+                    if (customDataFields.Length > 1)
                     {
-                        if (!ary[1].Contains("-1"))
+                        if (!customDataFields[1].Contains("-1"))
                         {
-                            string s = "";
+                            string filterParams = "";
                             string thresholdValue = "";
 
                             string[] eventID = null;
@@ -373,15 +369,15 @@ namespace EtExportImport
                             string[] eventUser = null;
                             string[] eventSource = null;
 
-                            switch (ReportType)
+                            switch (reportType)
                             {
 
                                 case 101:
                                     #region
 
-                                    string[] cat = row["Categories"].ToString().Split(',');
-                                    string str1 = "UPDATE tbl_RptQueue SET ReportType = 106,System_Groups = '" + EscapeSql(selectGroupName) + "',Categories = '" + EscapeSql(cat[0]) + "' WHERE ID = " + ID + "";
-                                    Database.ExecuteNonQuery(str1, DatabaseType.Odbc, dbArgs);
+                                    string[] categories = row["Categories"].ToString().Split(',');
+                                    string categoryUpdate = "UPDATE tbl_RptQueue SET ReportType = 106,System_Groups = '" + EscapeSql(selectGroupName) + "',Categories = '" + EscapeSql(categories[0]) + "' WHERE ID = " + id;
+                                    Database.ExecuteNonQuery(categoryUpdate, DatabaseType.Odbc, dbArgs);
 
                                     break;
                                     #endregion
@@ -389,13 +385,13 @@ namespace EtExportImport
                                 case 102:
                                     #region
 
-                                    string[] catt = row["Categories"].ToString().Split(',');
+                                    string[] eventIdCategories = row["Categories"].ToString().Split(',');
                                     // All but the last comma-separated category become event IDs
                                     // joined with '|', e.g. "4624,4625,x" gives "4624|4625"; with
                                     // one or no entries the filter is "null".
-                                    for (int i = 0; i < catt.Length - 1; i++)
+                                    for (int i = 0; i < eventIdCategories.Length - 1; i++)
                                     {
-                                        thresholdValue += catt[i] + "|";
+                                        thresholdValue += eventIdCategories[i] + "|";
 
                                     }
                                     if (thresholdValue.Length == 0)
@@ -409,9 +405,9 @@ namespace EtExportImport
                                     // The quotes in the XML declaration are already doubled
                                     // because this string goes straight into a SQL literal without
                                     // EscapeSql.
-                                    s = "<?xml version=''1.0'' standalone=''yes''?><FilterParams><FailureReason>null</FailureReason><Category>null</Category><SummaryColumns>Computer</SummaryColumns><Domain>null</Domain><LogType>*</LogType><MatchInEventDesc>null</MatchInEventDesc><MatchUser>null</MatchUser><EventSource>null</EventSource><EventID>" + EscapeSql(thresholdValue) + "</EventID><EventType>*</EventType><IPAddress>null</IPAddress><DetailColumns>Log Time~Event Id~Event User~Computer~Event Source~Event Description</DetailColumns></FilterParams>";
-                                    string str2 = "UPDATE tbl_RptQueue SET ReportType = 106,Categories = '',System_Groups = '" + EscapeSql(selectGroupName) + "',FilterParams = '" + s + "'  WHERE ID = " + ID + "";
-                                    Database.ExecuteNonQuery(str2, DatabaseType.Odbc, dbArgs);
+                                    filterParams = "<?xml version=''1.0'' standalone=''yes''?><FilterParams><FailureReason>null</FailureReason><Category>null</Category><SummaryColumns>Computer</SummaryColumns><Domain>null</Domain><LogType>*</LogType><MatchInEventDesc>null</MatchInEventDesc><MatchUser>null</MatchUser><EventSource>null</EventSource><EventID>" + EscapeSql(thresholdValue) + "</EventID><EventType>*</EventType><IPAddress>null</IPAddress><DetailColumns>Log Time~Event Id~Event User~Computer~Event Source~Event Description</DetailColumns></FilterParams>";
+                                    string eventIdUpdate = "UPDATE tbl_RptQueue SET ReportType = 106,Categories = '',System_Groups = '" + EscapeSql(selectGroupName) + "',FilterParams = '" + filterParams + "'  WHERE ID = " + id;
+                                    Database.ExecuteNonQuery(eventIdUpdate, DatabaseType.Odbc, dbArgs);
                                     break;
                                     #endregion
 
@@ -430,21 +426,21 @@ namespace EtExportImport
 
                                     // A threshold of 0 is changed to -1 only when the CustomData
                                     // text matches exactly; any other layout keeps its value.
-                                    string cstmDatastr = row["CustomData"].ToString().Replace("RssFeedName=;StandardColumns=;Threshold=0;SystemMode=1", "RssFeedName=;StandardColumns=;Threshold=-1;SystemMode=1");
+                                    string customData = row["CustomData"].ToString().Replace("RssFeedName=;StandardColumns=;Threshold=0;SystemMode=1", "RssFeedName=;StandardColumns=;Threshold=-1;SystemMode=1");
 
                                     // Categories holds tags like "<EventLogType:1>"; underscores
                                     // are dropped and splitting on '>' leaves one "<Name:value"
                                     // piece per tag.
-                                    string[] cat1 = row["Categories"].ToString().Replace("_", "").Split('>');
+                                    string[] categoryTags = row["Categories"].ToString().Replace("_", "").Split('>');
 
-                                    for (int i = 0; i < cat1.Length; i++)
+                                    for (int i = 0; i < categoryTags.Length; i++)
                                     {
                                         #region
 
-                                        if (cat1[i].Contains("<EventLogType"))
+                                        if (categoryTags[i].Contains("<EventLogType"))
                                         {
 
-                                            logType = cat1[i].Split(':');
+                                            logType = categoryTags[i].Split(':');
 
                                             if (logType.Length > 0)
                                             {
@@ -463,11 +459,11 @@ namespace EtExportImport
 
                                         #endregion
 
-                                        if (cat1[i].Contains("<EventType"))
+                                        if (categoryTags[i].Contains("<EventType"))
                                         {
                                              #region
 
-                                            string pathInfo = cat1[i].Replace("<EventType", "EventType");
+                                            string pathInfo = categoryTags[i].Replace("<EventType", "EventType");
                                             eventType = pathInfo.Split(':');
                                             if (logType.Length > 0)
                                             {
@@ -484,21 +480,21 @@ namespace EtExportImport
                                              #endregion
                                         }
 
-                                        if (cat1[i].Contains("<EventDescription"))
+                                        if (categoryTags[i].Contains("<EventDescription"))
                                         {
-                                            string pathInfo = cat1[i].Replace("<EventDescription", "MatchInEventDesc");
+                                            string pathInfo = categoryTags[i].Replace("<EventDescription", "MatchInEventDesc");
                                             eventDescription = pathInfo.Split(':');
                                             // '&' is escaped because the description is written
                                             // into the XML filter text.
                                             eventDescription[1] = eventDescription[1].Replace("&", "&amp;");
                                         }
 
-                                        if (cat1[i].Contains("<EventID"))
+                                        if (categoryTags[i].Contains("<EventID"))
                                         {
 
-                                            string foldStrg = cat1[i].ToString().Replace("<EventID:", "");
+                                            string eventIdList = categoryTags[i].Replace("<EventID:", "");
 
-                                            eventID = foldStrg.Split(',');
+                                            eventID = eventIdList.Split(',');
                                             for (int j = 0; j < eventID.Length; j++)
                                             {
                                                 // thresholdValue keeps accumulating across EventID
@@ -509,17 +505,17 @@ namespace EtExportImport
                                         }
 
 
-                                        if (cat1[i].Contains("<EventSource"))
+                                        if (categoryTags[i].Contains("<EventSource"))
                                         {
 
-                                            string pathInfo = cat1[i].Replace("<EventSource", "EventSource");
+                                            string pathInfo = categoryTags[i].Replace("<EventSource", "EventSource");
                                             eventSource = pathInfo.Split(':');
                                         }
 
-                                        if (cat1[i].Contains("<EventUser"))
+                                        if (categoryTags[i].Contains("<EventUser"))
                                         {
 
-                                            string pathInfo = cat1[i].Replace("<EventUser", "MatchUser");
+                                            string pathInfo = categoryTags[i].Replace("<EventUser", "MatchUser");
                                             eventUser = pathInfo.Split(':');
                                         }
                                     }
@@ -529,9 +525,9 @@ namespace EtExportImport
                                         thresholdValue = "null";
                                     }
 
-                                    s = "<?xml version=''1.0'' standalone=''yes''?><FilterParams><FailureReason>null</FailureReason><Category>null</Category><SummaryColumns>Computer</SummaryColumns><Domain>null</Domain><LogType>" + logType[1] + "</LogType><MatchInEventDesc>" + EscapeSql(eventDescription[1]) + "</MatchInEventDesc><MatchUser>" + EscapeSql(eventUser[1]) + "</MatchUser><EventSource>" + EscapeSql(eventSource[1]) + "</EventSource><EventID>" + EscapeSql(thresholdValue) + "</EventID><EventType>" + eventType[1] + "</EventType><IPAddress>null</IPAddress><DetailColumns>Log Time~Event Id~Event User~Computer~Event Source~Event Description</DetailColumns></FilterParams>";
-                                    string str3 = "UPDATE tbl_RptQueue SET ReportType = 106,Categories = '',System_Groups = '" + EscapeSql(selectGroupName) + "',CustomData = '" + EscapeSql(cstmDatastr) + "',FilterParams = '" + s + "'  WHERE ID = " + ID + "";
-                                    Database.ExecuteNonQuery(str3, DatabaseType.Odbc, dbArgs);
+                                    filterParams = "<?xml version=''1.0'' standalone=''yes''?><FilterParams><FailureReason>null</FailureReason><Category>null</Category><SummaryColumns>Computer</SummaryColumns><Domain>null</Domain><LogType>" + logType[1] + "</LogType><MatchInEventDesc>" + EscapeSql(eventDescription[1]) + "</MatchInEventDesc><MatchUser>" + EscapeSql(eventUser[1]) + "</MatchUser><EventSource>" + EscapeSql(eventSource[1]) + "</EventSource><EventID>" + EscapeSql(thresholdValue) + "</EventID><EventType>" + eventType[1] + "</EventType><IPAddress>null</IPAddress><DetailColumns>Log Time~Event Id~Event User~Computer~Event Source~Event Description</DetailColumns></FilterParams>";
+                                    string filterUpdate = "UPDATE tbl_RptQueue SET ReportType = 106,Categories = '',System_Groups = '" + EscapeSql(selectGroupName) + "',CustomData = '" + EscapeSql(customData) + "',FilterParams = '" + filterParams + "'  WHERE ID = " + id;
+                                    Database.ExecuteNonQuery(filterUpdate, DatabaseType.Odbc, dbArgs);
                                     #endregion
                                     break;
                             }
@@ -559,34 +555,33 @@ namespace EtExportImport
         private void InsertRssFeedValues()
         {
 
-            DataTable isstableODBC = new DataTable();
+            DataTable rssRows = new DataTable();
             DatabaseParams dbArgs = new DatabaseParams();
             dbArgs.DSN = "Issdb";
-            DatabaseParams ODBCdbArgs = new DatabaseParams();
-            ODBCdbArgs.DSN = "ETReporterV1";
-            DataTable readReportNameData = new DataTable();
+            DatabaseParams reporterDbArgs = new DatabaseParams();
+            reporterDbArgs.DSN = "ETReporterV1";
+            DataTable queueRows = new DataTable();
             string selectString = string.Empty;
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
             selectString = "SELECT tbl_rss_Configuration.Rss_Config_Id, tbl_rss_Configuration.Title, tbl_rss_Configuration.Title, Evtrpt_Config.Sch_id," +
 " tbl_rss_feeds.Rss_Feed_Name, Evtrpt_Config.Report_Title, tbl_rss_Configuration.Rss_Feed_Id FROM tbl_rss_feeds INNER JOIN (tbl_rss_Configuration " +
 "INNER JOIN Evtrpt_Config ON tbl_rss_Configuration.Title = Evtrpt_Config.Sch_id) ON tbl_rss_feeds.Rss_Feed_Id = tbl_rss_Configuration.Rss_Feed_Id";
-            isstableODBC = Database.GetDataTable(selectString, DatabaseType.Odbc, dbArgs);
-            foreach (DataRow dr in isstableODBC.Rows)
+            rssRows = Database.GetDataTable(selectString, DatabaseType.Odbc, dbArgs);
+            foreach (DataRow dr in rssRows.Rows)
             {
                 string configTitle = dr["Title"].ToString();
                 string[] configTitleArr = configTitle.Split('^');
                 // A Title without '^', or with a non-numeric date part, links no report.
-                string[] configTitleArr1 = configTitleArr.Length > 1 ? configTitleArr[1].Split('_') : new string[0];
+                string[] titleDateParts = configTitleArr.Length > 1 ? configTitleArr[1].Split('_') : new string[0];
                 string rssFeedsName = dr["Rss_Feed_Name"].ToString();
                 int addDateTime;
-                if (configTitleArr1.Length > 0 && int.TryParse(configTitleArr1[0], out addDateTime))
+                if (titleDateParts.Length > 0 && int.TryParse(titleDateParts[0], out addDateTime))
                 {
-                    selectString = "SELECT * FROM tbl_RptQueue WHERE adddatetime =" + addDateTime + "";
-                    readReportNameData = Database.GetDataTable(selectString, DatabaseType.Odbc, ODBCdbArgs);
-                    foreach (DataRow rdr in readReportNameData.Rows)
+                    selectString = "SELECT * FROM tbl_RptQueue WHERE adddatetime =" + addDateTime;
+                    queueRows = Database.GetDataTable(selectString, DatabaseType.Odbc, reporterDbArgs);
+                    foreach (DataRow rdr in queueRows.Rows)
                     {
-                        string strStrong = ""; string strStrong1 = "";
+                        string queueUpdate = ""; string rssUpdate = "";
                         string logReportId = rdr["ID"].ToString();
 
                         #region
@@ -594,19 +589,19 @@ namespace EtExportImport
                         try
                         {
                             
-                            if (ReportId.Contains(logReportId))
+                            if (reportIds.Contains(logReportId))
                             {
-                                int ReportValue = ReportId.IndexOf(logReportId);
+                                int reportIndex = reportIds.IndexOf(logReportId);
                                 // The ID is cleared after its index is read, so a later RSS row
-                                // pointing at the same report is skipped, and ReportId stays
-                                // aligned with selectGroup.
-                                ReportId[ReportValue] = null;
+                                // pointing at the same report is skipped, and reportIds stays
+                                // aligned with systemModes.
+                                reportIds[reportIndex] = null;
 
-                                strStrong = "UPDATE tbl_RptQueue SET CustomData = 'RssFeedName=" + EscapeSql(rssFeedsName) + ";StandardColumns=;Threshold=-1;SystemMode=" + EscapeSql(Convert.ToString(selectGroup[ReportValue])) + "' WHERE ID = " + Convert.ToInt32(logReportId) + "";
-                                strStrong1 = "UPDATE tbl_rss_Configuration set EvtAnalysis_id =" + Convert.ToInt32(logReportId) + " WHERE Title ='" + EscapeSql(configTitleArr[0]) + "^" + EscapeSql(configTitleArr[1]) + "'";
+                                queueUpdate = "UPDATE tbl_RptQueue SET CustomData = 'RssFeedName=" + EscapeSql(rssFeedsName) + ";StandardColumns=;Threshold=-1;SystemMode=" + EscapeSql(Convert.ToString(systemModes[reportIndex])) + "' WHERE ID = " + Convert.ToInt32(logReportId);
+                                rssUpdate = "UPDATE tbl_rss_Configuration set EvtAnalysis_id =" + Convert.ToInt32(logReportId) + " WHERE Title ='" + EscapeSql(configTitleArr[0]) + "^" + EscapeSql(configTitleArr[1]) + "'";
 
-                                Database.ExecuteNonQuery(strStrong, DatabaseType.Odbc, ODBCdbArgs);
-                                Database.ExecuteNonQuery(strStrong1, DatabaseType.Odbc, dbArgs);
+                                Database.ExecuteNonQuery(queueUpdate, DatabaseType.Odbc, reporterDbArgs);
+                                Database.ExecuteNonQuery(rssUpdate, DatabaseType.Odbc, dbArgs);
                             }
                         }
                         catch (Exception ex)
@@ -630,26 +625,26 @@ namespace EtExportImport
         /// gives 4, and Security gives 5 even when one of the others also matched, since that check
         /// is not part of the else chain. Anything else gives 0.
         /// </summary>
-        private int UpdateSuperGroupId(string Path)
+        private int GetSuperGroupId(string path)
         {
             // Only the first character of PATH_SEPARATOR is used to split, so the separator must
             // stay a single character.
-            string[] TempSplitArray = Path.Split(PATH_SEPARATOR[0]);
-            string[] TempMainFolderSplitArray = TempSplitArray[0].Split('/');
+            string[] folders = path.Split(PATH_SEPARATOR[0]);
+            string[] mainFolderParts = folders[0].Split('/');
             int superGroup = 0;
-            if (TempMainFolderSplitArray[0] != null)
+            if (mainFolderParts[0] != null)
             {
-                if (TempMainFolderSplitArray[0].Length > 0)
+                if (mainFolderParts[0].Length > 0)
                 {
-                    if (TempMainFolderSplitArray[0].Contains("Operations"))
+                    if (mainFolderParts[0].Contains("Operations"))
                     {
                         superGroup = 3;
                     }
-                    else if (TempMainFolderSplitArray[0].Contains("Compliance"))
+                    else if (mainFolderParts[0].Contains("Compliance"))
                     {
                         superGroup = 4;
                     }
-                    if (TempMainFolderSplitArray[0].Contains("Security"))
+                    if (mainFolderParts[0].Contains("Security"))
                     {
                         superGroup = 5;
                     }
@@ -661,47 +656,46 @@ namespace EtExportImport
         private void InsertRssFeedLogAnalysisValues()
         {
 
-            DataTable isstableODBC = new DataTable();
+            DataTable rssRows = new DataTable();
             DatabaseParams dbArgs = new DatabaseParams();
             dbArgs.DSN = "Issdb";
-            DatabaseParams ODBCdbArgs = new DatabaseParams();
-            ODBCdbArgs.DSN = "ETReporterV1";
-            DataTable readReportNameData = new DataTable();
+            DatabaseParams reporterDbArgs = new DatabaseParams();
+            reporterDbArgs.DSN = "ETReporterV1";
+            DataTable queueRows = new DataTable();
             string selectString = string.Empty;
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
             selectString = "SELECT tbl_rss_Configuration.Rss_Config_Id, tbl_rss_Configuration.AddedDate, tbl_rss_Configuration.Title, tbl_rss_feeds.Rss_Feed_Name, " +
 " tbl_rss_Configuration.Rss_Feed_Id FROM tbl_rss_feeds INNER JOIN (tbl_rss_Configuration INNER JOIN tbl_elcRptQueue ON tbl_rss_Configuration." +
 "EvtAnalysis_id = tbl_elcRptQueue.ID) ON tbl_rss_feeds.Rss_Feed_Id = tbl_rss_Configuration.Rss_Feed_Id";
-            isstableODBC = Database.GetDataTable(selectString, DatabaseType.Odbc, dbArgs);
-            foreach (DataRow dr in isstableODBC.Rows)
+            rssRows = Database.GetDataTable(selectString, DatabaseType.Odbc, dbArgs);
+            foreach (DataRow dr in rssRows.Rows)
             {
                 string configTitle = dr["Title"].ToString();
                 string[] configTitleArr = configTitle.Split('^');
 
                 // Rows whose AddedDate converts to zero or less ticks are skipped.
-                double sd = DateNTime.ConvertDateTimeToTicks(dr["AddedDate"].ToString());
+                double addedDateTicks = DateNTime.ConvertDateTimeToTicks(dr["AddedDate"].ToString());
 
                 string rssFeedsName = dr["Rss_Feed_Name"].ToString();
-                if (sd > 0)
+                if (addedDateTicks > 0)
                 {
-                    selectString = "SELECT * FROM tbl_RptQueue WHERE adddatetime =" + sd + "";
-                    readReportNameData = Database.GetDataTable(selectString, DatabaseType.Odbc, ODBCdbArgs);
-                    foreach (DataRow rdr in readReportNameData.Rows)
+                    selectString = "SELECT * FROM tbl_RptQueue WHERE adddatetime =" + addedDateTicks;
+                    queueRows = Database.GetDataTable(selectString, DatabaseType.Odbc, reporterDbArgs);
+                    foreach (DataRow rdr in queueRows.Rows)
                     {
-                        string strStrong = ""; 
+                        string queueUpdate = ""; 
                         string logReportId = rdr["ID"].ToString();
 
                         #region
 
                         try
                         {
-                            if (ReportId.Contains(logReportId))
+                            if (reportIds.Contains(logReportId))
                             {
-                                int ReportValue = ReportId.IndexOf(logReportId);
+                                int reportIndex = reportIds.IndexOf(logReportId);
 
-                                strStrong = "UPDATE tbl_RptQueue SET CustomData = 'RssFeedName=" + EscapeSql(rssFeedsName) + ";StandardColumns=;Threshold=-1;SystemMode=" + EscapeSql(Convert.ToString(selectGroup[ReportValue])) + "' WHERE ID = " + Convert.ToInt32(logReportId) + "";
-                                Database.ExecuteNonQuery(strStrong, DatabaseType.Odbc, ODBCdbArgs);
+                                queueUpdate = "UPDATE tbl_RptQueue SET CustomData = 'RssFeedName=" + EscapeSql(rssFeedsName) + ";StandardColumns=;Threshold=-1;SystemMode=" + EscapeSql(Convert.ToString(systemModes[reportIndex])) + "' WHERE ID = " + Convert.ToInt32(logReportId);
+                                Database.ExecuteNonQuery(queueUpdate, DatabaseType.Odbc, reporterDbArgs);
                             }
                         }
                         catch (Exception ex)
@@ -725,8 +719,7 @@ namespace EtExportImport
         /// </summary>
         public void InsertVirtulPathReportDb()
         {
-            string category = string.Empty; ;
-            string virtualPath = "";
+            string category = string.Empty;
             string stdChapter = "";
             int reportType = 0;
 
@@ -734,7 +727,7 @@ namespace EtExportImport
             dbArgs.DSN = "ETReporterV1";
             DataTable selectStringData = new DataTable();
             string selectString = "SELECT * FROM tbl_RptQueue";
-            string valueUpdated = "";
+            string virtualPath = "";
             selectStringData = Database.GetDataTable(selectString, DatabaseType.Odbc, dbArgs);
 
             foreach (DataRow row in selectStringData.Rows)
@@ -742,26 +735,26 @@ namespace EtExportImport
                 category = row["Categories"].ToString();
                 stdChapter = row["StdChapter"].ToString();
                 reportType = Convert.ToInt32(row["ReportType"].ToString());
-                int ID = Convert.ToInt32(row["ID"].ToString());
-                valueUpdated = "";
+                int id = Convert.ToInt32(row["ID"].ToString());
+                virtualPath = "";
 
-                DataTable landRptVirtualPath = null;
+                DataTable categoryPaths = null;
                 // Types 0 to 3 are category reports; their path comes from the first category row.
                 // If there is none, the path is empty.
                 if (reportType >= 0 && reportType <= 3)
                 {
-                    landRptVirtualPath = GetVirtualPath4Category(category, PATH_SEPARATOR);
-                    if (landRptVirtualPath.Rows.Count > 0)
+                    categoryPaths = GetVirtualPath4Category(category, PATH_SEPARATOR);
+                    if (categoryPaths.Rows.Count > 0)
                     {
-                        valueUpdated = landRptVirtualPath.Rows[0]["VirtualPath"].ToString();
+                        virtualPath = categoryPaths.Rows[0]["VirtualPath"].ToString();
                     }
-                    #region Update suupergroupId
+                    #region Update superGroupId
                     try
                     {
-                        int superGroupId = UpdateSuperGroupId(valueUpdated);
+                        int superGroupId = GetSuperGroupId(virtualPath);
 
-                        string strStrong = "UPDATE tbl_RptQueue SET VirtualReportPath = '" + EscapeSql(valueUpdated) + "', SuperGroupId = " + superGroupId + " WHERE ID = " + ID + "";
-                        Database.ExecuteNonQuery(strStrong, DatabaseType.Odbc, dbArgs);
+                        string queueUpdate = "UPDATE tbl_RptQueue SET VirtualReportPath = '" + EscapeSql(virtualPath) + "', SuperGroupId = " + superGroupId + " WHERE ID = " + id;
+                        Database.ExecuteNonQuery(queueUpdate, DatabaseType.Odbc, dbArgs);
                         // Both paths leave the row after one attempt; a failed update is only
                         // logged.
                         continue;
@@ -785,42 +778,42 @@ namespace EtExportImport
                 {
                     chapterId = Convert.ToInt32(stdChapter);
                 }
-                valueUpdated = GetVirtualPath4ReportId(reportType, chapterId, PATH_SEPARATOR);
+                virtualPath = GetVirtualPath4ReportId(reportType, chapterId, PATH_SEPARATOR);
 
 
                 // Fixed paths for these built-in types override the looked-up one; a 106 type
                 // covers the reports rewritten by the filter pass.
                 if (reportType == 106)
                 {
-                    valueUpdated = "Log Volume";
+                    virtualPath = "Log Volume";
                 }
                 else if (reportType == 105)
                 {
-                    valueUpdated = "Suspicious Traffic";
+                    virtualPath = "Suspicious Traffic";
                 }
                 else if (reportType == 101 && chapterId == 1)
                 {
-                    valueUpdated = "Alerts~Detail";
+                    virtualPath = "Alerts~Detail";
                 }
                 else if (reportType == 101 && chapterId == 0)
                 {
-                    valueUpdated = "Alerts~Summary";
+                    virtualPath = "Alerts~Summary";
                 }
                 else if (reportType == 102 && chapterId == 1)
                 {
-                    valueUpdated = "Cost Savings~Person Hour";
+                    virtualPath = "Cost Savings~Person Hour";
                 }
                 else if (reportType == 102 && chapterId == 0)
                 {
-                    valueUpdated = "Cost Savings~Summary";
+                    virtualPath = "Cost Savings~Summary";
                 }
                 else if (reportType == 100 && chapterId == 1)
                 {
-                    valueUpdated = "Logs~Detail";
+                    virtualPath = "Logs~Detail";
                 }
                 else if(reportType == 100 && chapterId == 0)
                 {
-                    valueUpdated = "Logs~Summary";
+                    virtualPath = "Logs~Summary";
                 }
 
 
@@ -830,19 +823,18 @@ namespace EtExportImport
                 try
                 {
                     // An empty path is logged and the row is left unchanged.
-                    if (valueUpdated.Length > 0)
+                    if (virtualPath.Length > 0)
                     {
-                        int superGroupId = UpdateSuperGroupId(valueUpdated);
+                        int superGroupId = GetSuperGroupId(virtualPath);
 
-                        string strStrong = "UPDATE tbl_RptQueue SET VirtualReportPath = '" + EscapeSql(valueUpdated) + "', SuperGroupId = " + superGroupId + " WHERE ID = " + ID + "";
-                        Database.ExecuteNonQuery(strStrong, DatabaseType.Odbc, dbArgs);
+                        string queueUpdate = "UPDATE tbl_RptQueue SET VirtualReportPath = '" + EscapeSql(virtualPath) + "', SuperGroupId = " + superGroupId + " WHERE ID = " + id;
+                        Database.ExecuteNonQuery(queueUpdate, DatabaseType.Odbc, dbArgs);
                     }
                     else
                     {
                         logError.ErrorMessage = "Does not have appropriate path";
                         logError.LogErrorInfo();
                     }
-                    int superGroup = UpdateSuperGroupId(valueUpdated);
                 }
                 catch (Exception ex)
                 {
@@ -855,11 +847,11 @@ namespace EtExportImport
 
             // Pauses one second before the follow-up passes start.
             System.Threading.Thread.Sleep(1000);
-            InsertFilterParamsForLogVolumeAnlysis();
-            InsertSelectGroup();
+            InsertFilterParamsForLogVolumeAnalysis();
+            ReadQueueSystemModes();
             InsertRssFeedValues();
-            // Order matters: filter params are rewritten first, then InsertSelectGroup reads the
-            // queue, so the ReportId and selectGroup lists it builds already see the migrated
+            // Order matters: filter params are rewritten first, then ReadQueueSystemModes reads the
+            // queue, so the reportIds and systemModes lists it builds already see the migrated
             // CustomData of former 103 reports.
             InsertRssFeedLogAnalysisValues();
         }

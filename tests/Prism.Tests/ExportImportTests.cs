@@ -105,7 +105,7 @@ namespace Prism.Tests
         [InlineData("Alerts~Detail", 0)]
         public void SuperGroupComesFromTheFirstFolder(string path, int superGroup)
         {
-            MethodInfo update = typeof(VirutalPath).GetMethod("UpdateSuperGroupId", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo update = typeof(VirutalPath).GetMethod("GetSuperGroupId", BindingFlags.NonPublic | BindingFlags.Instance);
             Assert.Equal(superGroup, update.Invoke(new VirutalPath(), new object[] { path }));
         }
 
