@@ -17,7 +17,7 @@ namespace PrismControls
 			/// cannot be found.
 			/// </summary>
 			private const string defaultDsn="issdb";
-			private TreeUtility		TU;
+			private TreeUtility		treeUtility;
 			
 			private bool			_managedOnly=true;
 			private string          dsnName="issdb";
@@ -54,10 +54,10 @@ namespace PrismControls
 			private void EvtTreeView_AfterExpand(object sender, System.Windows.Forms.TreeViewEventArgs e)
 			{
 				TreeNode node=e.Node;
-				string Tag=node.Tag.ToString();
+				string tag=node.Tag.ToString();
 				// An empty tag marks the display root, which is never reloaded; only a folder whose
 				// one child is the placeholder (tag -1) is loaded.
-				if(Tag.Trim()!="" && node.Nodes.Count==1 && Equals(node.Nodes[0].Tag,-1))
+				if(tag.Trim()!="" && node.Nodes.Count==1 && Equals(node.Nodes[0].Tag,-1))
 				{
 					node.Nodes.Clear();
 					initNodes(node);
@@ -298,7 +298,7 @@ namespace PrismControls
 				sqlQuery+="SELECT Path_Name ";
 				sqlQuery+="FROM MP_Client_Detail ";
 				sqlQuery+="WHERE Client_Id="+siteId;
-				dbPath=db.ExecuteSclar(sqlQuery,true);
+				dbPath=db.ExecuteScalar(sqlQuery,true);
 				if(dbPath.Trim()!="")
 				{
 					dbPath+="\\Common\\issdbv3.mdb";
@@ -350,21 +350,21 @@ namespace PrismControls
 			private bool initNodes()
 			{
 				bool			returnValue=true;
-				string 			Tag="";
+				string 			tag="";
 				TreeNode		rootNode=null;
 				ArrayList		nodes=new ArrayList();
 
 				switch(m_TreeType)
 				{
 					case EVT_TREE_TYPES.CATAGORY_TREE:
-						nodes=TU.GetNodes("0","",this.m_TreeType);
+						nodes=treeUtility.GetNodes("0","",this.m_TreeType);
 						break;
 					case EVT_TREE_TYPES.DOMAIN_TREE:
-						nodes=TU.GetNodes("","",this.m_TreeType);
+						nodes=treeUtility.GetNodes("","",this.m_TreeType);
 						break;
 					case EVT_TREE_TYPES.REPORTS_TREE:
-						Tag="";
-						nodes=TU.GetNodes("0","",this.m_TreeType);
+						tag="";
+						nodes=treeUtility.GetNodes("0","",this.m_TreeType);
 						break;
 				}
 				// Add Root If Not Empty
@@ -373,7 +373,7 @@ namespace PrismControls
 					rootNode=new TreeNode(this.rootName);
 					// The root gets an empty tag so that AfterExpand skips it and TransferSelected
 					// renames it.
-					rootNode.Tag=Tag;
+					rootNode.Tag=tag;
 					rootNode.ImageIndex=m_ImageIndex.Root;
 					rootNode.SelectedImageIndex=m_ImageIndex.RootSel;
 					Nodes.Add(rootNode);
@@ -454,7 +454,7 @@ namespace PrismControls
 				bool returnValue=true;
 				int SelCount=0;
 				bool Check=true;
-				ArrayList	nodes=TU.GetNodes(Node.Tag.ToString(),Node.Text,this.m_TreeType);
+				ArrayList	nodes=treeUtility.GetNodes(Node.Tag.ToString(),Node.Text,this.m_TreeType);
 				if(nodes.Count>0)
 				{
 					TreeNode childNode=null;
@@ -578,14 +578,14 @@ namespace PrismControls
 			}
 		#endregion Private Methods
 
-		#region Pubic methods
+		#region Public methods
 			[Description("Helps To Create Tree wiew")]
 			public void CreateTree()
 			{
-				// TU has to be built before initNodes, which reads from it.
+				// treeUtility has to be built before initNodes, which reads from it.
 				this.Nodes.Clear();
-				this.TU=new TreeUtility(this.dsnName);
-				TU.ManagedOnly=_managedOnly;
+				this.treeUtility=new TreeUtility(this.dsnName);
+				treeUtility.ManagedOnly=_managedOnly;
 				this.CreateTree(this.m_TreeType);
 			}
 		
@@ -603,32 +603,32 @@ namespace PrismControls
 						dbPath=getDatabasePathForSite(siteId);
 						if(dbPath.Trim()!="")
 						{
-							TU=new TreeUtility(dbPath,"");
-							TU.ManagedOnly=_ManagedOnly;
+							treeUtility=new TreeUtility(dbPath,"");
+							treeUtility.ManagedOnly=_ManagedOnly;
 						}
 						else
 						{
-							TU=new TreeUtility(defaultDsn);
-							TU.ManagedOnly=_ManagedOnly;
+							treeUtility=new TreeUtility(defaultDsn);
+							treeUtility.ManagedOnly=_ManagedOnly;
 						}
 					}
 					else
 					{
-						TU=new TreeUtility(dsnName);
-						TU.ManagedOnly=_ManagedOnly;
+						treeUtility=new TreeUtility(dsnName);
+						treeUtility.ManagedOnly=_ManagedOnly;
 					}
 				}
 				else
 				{
 					if(treeType!=EVT_TREE_TYPES.REPORTS_TREE)
 					{
-						TU=new TreeUtility(defaultDsn);
-						TU.ManagedOnly=_ManagedOnly;
+						treeUtility=new TreeUtility(defaultDsn);
+						treeUtility.ManagedOnly=_ManagedOnly;
 					}
 					else
 					{
-						TU=new TreeUtility(dsnName);
-						TU.ManagedOnly=_ManagedOnly;
+						treeUtility=new TreeUtility(dsnName);
+						treeUtility.ManagedOnly=_ManagedOnly;
 					}
 				}
 				this.CreateTree(treeType);
@@ -640,7 +640,7 @@ namespace PrismControls
 				{
 					// The managed list must be loaded before the nodes, since leaf colouring reads
 					// it.
-					this._managedSystems=TU.GetManagedSystems();
+					this._managedSystems=treeUtility.GetManagedSystems();
 				}
 				this.m_TreeType=treeType;
 				this.Nodes.Clear();

@@ -133,7 +133,7 @@ namespace PrismControls
 			return recordCount;			
 		}
 		
-		public string ExecuteSclar(string sqlQuery,bool anyValue)
+		public string ExecuteScalar(string sqlQuery,bool anyValue)
 		{
 			cnn=openConnection();			
 			string result;
@@ -158,7 +158,7 @@ namespace PrismControls
 			}
 			return result;	
 		}
-		public int ExecuteSclar(string sqlQuery)
+		public int ExecuteScalar(string sqlQuery)
 		{
 			int result=0;
 			cnn=openConnection();			

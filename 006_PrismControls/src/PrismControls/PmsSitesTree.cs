@@ -56,8 +56,8 @@ namespace PrismControls
        {
             TreeNode node = e.Node;
             // Every node must have a non-null Tag, or ToString throws here.
-            string lTag = node.Tag.ToString();
-            if (lTag.Trim() != "" && node.Nodes.Count == 0)
+            string tag = node.Tag.ToString();
+            if (tag.Trim() != "" && node.Nodes.Count == 0)
             {
                 int rSingle = -1;
                 // Only group tags start with "G", so this marks a group that expands with no
@@ -144,8 +144,6 @@ namespace PrismControls
                // is expanded.
                if (e.Node.Nodes.Count == 1) 
                {
-                   string tagWithoutSite = e.Node.Tag.ToString();
-                   
                    TreeNode tn = e.Node.Nodes[0];
                    if (tn.Tag.ToString() == "-1") 
                    {
@@ -212,37 +210,37 @@ namespace PrismControls
 				_selectedSystems = new EvtSites();
 		
 				int iSiteCode = 0;
-				string sStrNordevioSiteCode = "";
+				string siteTag = "";
 				string sSiteName= "";
 		
-				foreach(TreeNode exClassNode in this.Nodes)
+				foreach(TreeNode siteNode in this.Nodes)
                 {
                     iSiteCode = 0;
-                    sStrNordevioSiteCode = "";
+                    siteTag = "";
 					sSiteName= "";
 
-					sStrNordevioSiteCode = exClassNode.Tag.ToString();
-					sSiteName= exClassNode.Text;
+					siteTag = siteNode.Tag.ToString();
+					sSiteName= siteNode.Text;
                 
                     // Site tags have the form "ST^<id>", so stripping the prefix leaves the
                     // numeric site id. For example, "ST^12" gives 12. A non-numeric remainder
                     // throws FormatException.
-                    sStrNordevioSiteCode = sStrNordevioSiteCode.Substring(_pfSite.Length);                
-                    iSiteCode = int.Parse(sStrNordevioSiteCode);
+                    siteTag = siteTag.Substring(_pfSite.Length);                
+                    iSiteCode = int.Parse(siteTag);
 
-					foreach(TreeNode exColNode in exClassNode.Nodes)
+					foreach(TreeNode groupNode in siteNode.Nodes)
 					{
 						// The group and system names come from node Text. A group marked "Not
 						// Installed" has no systems, so its suffixed text never reaches the
 						// result.
-						string sGroupCode = exColNode.Text;
+						string groupName = groupNode.Text;
 
-						foreach(TreeNode eventNode in exColNode.Nodes)
+						foreach(TreeNode systemNode in groupNode.Nodes)
 						{
-							string sSys = eventNode.Text;
-							if(eventNode.Checked)
+							string systemName = systemNode.Text;
+							if(systemNode.Checked)
 							{
-								_selectedSystems.Add(iSiteCode, sSiteName, sGroupCode, sSys);
+								_selectedSystems.Add(iSiteCode, sSiteName, groupName, systemName);
 							}
 						}
 					}

@@ -53,11 +53,11 @@ namespace PrismControls
         /// </summary>
         protected int getRecordCount(string sqlQuery)
         {
-            return dbUtil.ExecuteSclar(sqlQuery);
+            return dbUtil.ExecuteScalar(sqlQuery);
         }
-        protected int executSclar(string sqlQuery)
+        protected int executeScalar(string sqlQuery)
         {
-            return dbUtil.ExecuteSclar(sqlQuery);
+            return dbUtil.ExecuteScalar(sqlQuery);
         }
 
         public void Dispose()

@@ -7,7 +7,7 @@ using System.IO;
 
 namespace PrismControls
 {
-	#region Enumaration Helper Classes
+	#region Enumeration Helper Classes
 		/// <summary>
 		/// A list of strings that ignores duplicate adds made through this type. The new Add is not
 		/// virtual, so calls through List&lt;string&gt; still allow duplicates.
@@ -67,7 +67,6 @@ namespace PrismControls
 					EvtSystems systems=new EvtSystems();
 					systems.Add(systemName);
 					this._systemGroups.Add(groupName,systems);
-					string s=systems.ItemsCsv;
 				}
 			}
 		}

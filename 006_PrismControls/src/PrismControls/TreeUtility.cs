@@ -77,7 +77,7 @@ namespace PrismControls
                         // it is removed before parsing, e.g. "G12" becomes 12. Every "G" in the
                         // string is removed, not only the leading one.
                         tag = tag.Replace("G", "").Trim();
-                        siblingList = getCatagoryGroupHierarchy(int.Parse(tag));
+                        siblingList = getCategoryGroupHierarchy(int.Parse(tag));
                     }
                     break;
 
@@ -181,24 +181,24 @@ namespace PrismControls
             
 			if (dataReaderObj != null)
 			{
-				string nodeText = "";
 				string tag = "";
+				string nodeText = "";
 
 				while (dataReaderObj.Read())
 				{
-					nodeText = dataReaderObj.GetValue(0).ToString(); 
+					tag = dataReaderObj.GetValue(0).ToString(); 
 					// The root group query returns only one column, so GetValue(1) throws and the
-					// group name is also used as the tag.
+					// group name is also used as the text.
 					try
 					{
-						tag = dataReaderObj.GetValue(1).ToString(); 
+						nodeText = dataReaderObj.GetValue(1).ToString(); 
 					}
 					catch
 					{
-						tag = nodeText;
+						nodeText = tag;
 					}
 
-					EvtNode nodeObj = new EvtNode(nodeText, tag, isParent);
+					EvtNode nodeObj = new EvtNode(tag, nodeText, isParent);
 					siblingList.Add(nodeObj);
 				}
 				dataReaderObj.Close();
@@ -223,17 +223,17 @@ namespace PrismControls
 		/// <param name="groupId">The parent group id for which all nodes have to returned.
 		/// If this parameter is zero then the root group is used.</param>
 		/// <returns>Nodes represents the events hierarchy.</returns>
-		private  ArrayList getCatagoryGroupHierarchy(int groupId)
+		private  ArrayList getCategoryGroupHierarchy(int groupId)
 		{
 			string sqlText  = "";
 			// Zero stands for the root. The real root id is the group whose Parent_ID is 0, looked
-			// up through executSclar.
+			// up through executeScalar.
 			if (groupId == 0)
 			{
 				sqlText = "SELECT Group_Id ";
 				sqlText += " FROM Group_Master ";
 				sqlText += "WHERE Parent_ID ="  + groupId;
-				groupId =  executSclar(sqlText);
+				groupId =  executeScalar(sqlText);
 			}
 			 
 			ArrayList arrList = new ArrayList();
@@ -332,20 +332,20 @@ namespace PrismControls
 				IDataReader dataReaderObj= getDataReader(strSQL);
 				if (dataReaderObj != null)
 				{
-					string nodeText = "";
 					string tag = "";
+					string nodeText = "";
 					while (dataReaderObj.Read())
 					{
-						nodeText = dataReaderObj.GetValue(0).ToString(); 
+						tag = dataReaderObj.GetValue(0).ToString(); 
 						try
 						{
-							tag = dataReaderObj.GetValue(1).ToString(); 
+							nodeText = dataReaderObj.GetValue(1).ToString(); 
 						}
 						catch
 						{
-							tag = nodeText;
+							nodeText = tag;
 						}
-						EvtNode nodeObj = new EvtNode(nodeText, tag, isParent);
+						EvtNode nodeObj = new EvtNode(tag, nodeText, isParent);
 						siblingList.Add(nodeObj);
 					}
 					dataReaderObj.Close();
