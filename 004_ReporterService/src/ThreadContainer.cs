@@ -71,7 +71,7 @@ namespace ReporterService
 				lock(ThreadRecord.SyncRoot)
 				ThreadRecord.Add(currentThreadId, threadData);
 
-				ReportStatus Status = ReportStatus.Initialize;
+				ReportStatus status = ReportStatus.Initialize;
 
 				ReportRequest = new ProcessService(Queue);
 				ReportRequest.ExceptionLogger = ExceptionLogger.LogFileName;
@@ -79,9 +79,9 @@ namespace ReporterService
 				ReportRequest.Application	  = ExceptionLogger.Application;
 				ReportRequest.On_Service_Processing += new ProcessService.Event_On_Service_Processing(On_Service_Processing);
 
-				Status = ReportRequest.StartReportProcessing();
+				status = ReportRequest.StartReportProcessing();
 
-				if(Status == ReportStatus.RestartAbort)
+				if(status == ReportStatus.RestartAbort)
 				{
 					// Every later call to StartReportProcessing returns at once after this flag is
 					// set.
@@ -128,32 +128,32 @@ namespace ReporterService
 
 		public static void CancelReport()
 		{			
-			string QueueIDs = string.Empty;
+			string queueIds = string.Empty;
 			CurrentThreadData threadData;
 
 			lock(ThreadRecord.SyncRoot)
 			foreach(DictionaryEntry record in ThreadRecord)
 			{
 				threadData	= (CurrentThreadData)ThreadRecord[record.Key];
-				QueueIDs = QueueIDs + threadData.QueueId.ToString() + ",";
+				queueIds = queueIds + threadData.QueueId.ToString() + ",";
 			}
 
 			// An empty table means no reports are running, so no query is sent.
-			if(QueueIDs.Length > 0)
+			if(queueIds.Length > 0)
 			{
 				// Drops the trailing comma, so ids 5 and 9 give "5,9" for the IN list.
-				QueueIDs = QueueIDs.Substring(0,QueueIDs.Length-1);
+				queueIds = queueIds.Substring(0,queueIds.Length-1);
 
-				IDataReader Reader = null;
+				IDataReader reader = null;
 				DatabaseArgs.DatabaseType	= DatabaseType.SqlServer;
 				DatabaseArgs.DSN			= "ETReporterV1";
-				DatabaseArgs.SqlQry			= "SELECT ID,Status FROM tbl_RptQueue WHERE ID IN(" + QueueIDs + ") And Status=" + ReportStatus.ClientStopped.GetHashCode();
+				DatabaseArgs.SqlQry			= "SELECT ID,Status FROM tbl_RptQueue WHERE ID IN(" + queueIds + ") And Status=" + (int)ReportStatus.ClientStopped;
 
-				Reader = Database.ExecuteReader(DatabaseArgs);
+				reader = Database.ExecuteReader(DatabaseArgs);
 
 				try
 				{
-				while(Reader.Read())
+				while(reader.Read())
 				{
 					// The keys are copied into a new list because assigning ThreadRecord[key]
 					// while enumerating the Hashtable itself would invalidate the enumerator.
@@ -161,7 +161,7 @@ namespace ReporterService
 					foreach(object key in new ArrayList(ThreadRecord.Keys))
 					{
 						threadData	= (CurrentThreadData)ThreadRecord[key];
-						if(threadData.QueueId == int.Parse(Reader["ID"].ToString()))
+						if(threadData.QueueId == int.Parse(reader["ID"].ToString()))
 						{
 							threadData.Cancel		= true;
 							// CurrentThreadData is a struct, so the changed copy must be written
@@ -174,7 +174,7 @@ namespace ReporterService
 				}
 				finally
 				{
-					Reader.Close();
+					reader.Close();
 				}
 			}
 			else
