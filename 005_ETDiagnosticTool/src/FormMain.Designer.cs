@@ -254,7 +254,7 @@ namespace ETDiagnosticTool
 			this.cbInstalledProd.Name = "cbInstalledProd";
 			this.cbInstalledProd.Size = new System.Drawing.Size(260, 20);
 			this.cbInstalledProd.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.cbInstalledProd.SelectedIndexChanged += new System.EventHandler(this.ChangeAttchmentOption);
+			this.cbInstalledProd.SelectedIndexChanged += new System.EventHandler(this.ChangeAttachmentOption);
 			// 
 			// label2
 			// 
@@ -270,7 +270,7 @@ namespace ETDiagnosticTool
 			this.cbAppType.Size = new System.Drawing.Size(260, 20);
 			this.cbAppType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cbAppType.Items.AddRange(new object[] { "Manager", "Agent", "WhatChanged" });
-			this.cbAppType.SelectedIndexChanged += new System.EventHandler(this.ChangeAttchmentOption);
+			this.cbAppType.SelectedIndexChanged += new System.EventHandler(this.ChangeAttachmentOption);
 			// 
 			// label3
 			// 
@@ -980,7 +980,7 @@ namespace ETDiagnosticTool
 			this.cbCompressAttach.Name = "cbCompressAttach";
 			this.cbCompressAttach.Size = new System.Drawing.Size(300, 20);
 			this.cbCompressAttach.Text = "Compress attachments before sending";
-			this.cbCompressAttach.CheckedChanged += new System.EventHandler(this.ChangeAttchmentOption);
+			this.cbCompressAttach.CheckedChanged += new System.EventHandler(this.ChangeAttachmentOption);
 			// 
 			// btnSend
 			// 

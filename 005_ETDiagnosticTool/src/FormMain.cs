@@ -318,7 +318,7 @@ namespace ETDiagnosticTool
 
 								if(System.IO.File.Exists(zipFilePath))
 								{
-									mailMsg.Attachments.Add(new Attachment(zipFilePath.ToString()));
+									mailMsg.Attachments.Add(new Attachment(zipFilePath));
 									sbAttchFiles.Append("Attached Compressed File :\r\n---------------------------------\r\n");
 									sbAttchFiles.Append("File Name: jalvevoSupport.zip" + "\r\n");
 									sbAttchFiles.Append("File Size: ");
@@ -645,11 +645,11 @@ namespace ETDiagnosticTool
 							ArrayList attachments =GetAttachmentsList();
 							// A file that cannot be copied is left out and named in the message.
 							string notCopied = "";
-							for(int drag = 0; drag < attachments.Count; drag++)
+							for(int index = 0; index < attachments.Count; index++)
 							{
 								string srcPath, destPath;
 
-								srcPath = attachments[drag].ToString();
+								srcPath = attachments[index].ToString();
 								try
 								{
 									// destPath keeps its leading backslash so it can be joined
@@ -710,7 +710,6 @@ namespace ETDiagnosticTool
 								// therefore, using "CABLib.Compression"
 								CabLib.Compress cmp = new CabLib.Compress();
 								cmp.CompressFolder(outputFilePath, temZipFilePath, "", 0);
-								cmp = null;
 							}
 							else
 							{
@@ -1052,7 +1051,7 @@ namespace ETDiagnosticTool
 			sw.Dispose();
 		}
 
-		private void ChangeAttchmentOption(object sender, System.EventArgs e)
+		private void ChangeAttachmentOption(object sender, System.EventArgs e)
 		{
 			this.EmailAttachments();
 		}
@@ -1085,7 +1084,7 @@ namespace ETDiagnosticTool
 					string attach;
 					attach = "";
 
-					string srcPath;
+					string destPath;
 					string atchItem = lstAttachments.Items[index].ToString();
 					if(atchItem.Contains(":\\"))
 					{
@@ -1094,38 +1093,38 @@ namespace ETDiagnosticTool
 						{
 							attach = attach.Substring(0, attach.LastIndexOf('(')).Trim();
 						}
-						// Here srcPath is the destination file name relative to the working
-						// folder, starting with "\", and not the source path. The name changes
-						// below follow the same WhatChanged renaming as the Save path.
-						srcPath = attach.Substring(attach.LastIndexOf("\\"));
+						// The destination name is relative to the working folder and starts with
+						// "\". The name changes below follow the same WhatChanged renaming as the
+						// Save path.
+						destPath = attach.Substring(attach.LastIndexOf("\\"));
 					}
 					else
 					{
 						string[] items;
 						items = lstAttachments.Items[index].ToString().Split('(');
 						attach = installDir.Text + "\\" + items[0].Trim();
-						srcPath = attach.Substring(attach.LastIndexOf("\\"));
+						destPath = attach.Substring(attach.LastIndexOf("\\"));
 						if(this.cbAppType.SelectedIndex == 2)
 						{
 							string tmpPath = attach;
 							tmpPath = tmpPath.Replace(this.installDir.Text, "");
-							if(srcPath == "\\Wcw.ini")
+							if(destPath == "\\Wcw.ini")
 							{
 								tmpPath = tmpPath.Replace("\\Wcw.ini", "");
 								if(tmpPath.Trim() != "")
-									srcPath = tmpPath.Trim() + "_Wcw.ini";
+									destPath = tmpPath.Trim() + "_Wcw.ini";
 							}
-							if(srcPath == "\\wcwfslog.txt")
+							if(destPath == "\\wcwfslog.txt")
 							{
 								tmpPath = tmpPath.Replace("\\wcwfslog.txt", "");
 								if(tmpPath.Trim() != "")
-									srcPath = tmpPath.Trim() + "_wcwfslog.txt";
+									destPath = tmpPath.Trim() + "_wcwfslog.txt";
 							}
-							if(srcPath == "\\wcwreglog.txt")
+							if(destPath == "\\wcwreglog.txt")
 							{
 								tmpPath = tmpPath.Replace("\\wcwreglog.txt", "");
 								if(tmpPath.Trim() != "")
-									srcPath = tmpPath.Trim() + "_wcwreglog.txt";
+									destPath = tmpPath.Trim() + "_wcwreglog.txt";
 							}
 						}
 					}
@@ -1133,7 +1132,7 @@ namespace ETDiagnosticTool
 					{
 						if(System.IO.File.Exists(attach) == true)
 						{
-							System.IO.File.Copy(attach, outputFilePath + srcPath, true);
+							System.IO.File.Copy(attach, outputFilePath + destPath, true);
 						}
 					}
 					catch{}
