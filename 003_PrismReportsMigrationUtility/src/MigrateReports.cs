@@ -45,21 +45,19 @@ namespace Prism.Reports.MigrationUtility
 
         private bool MigrationProcess(string defAppPath, int AppId)
         {
-            string str = null;
+            string reportPath = null;
             Prism.Reports.MigrationUtility.Migration mig = new Prism.Reports.MigrationUtility.Migration();
 
-            str = mig.GetReportPathFromIniTextFile(defAppPath, "copypdf_path = ");
+            reportPath = mig.GetReportPathFromIniTextFile(defAppPath, "copypdf_path = ");
             // Falls back to webrpts under the application path when the ini file gives no report
             // path.
-            if (str == null)
-                str = defAppPath + "\\webrpts";
+            if (reportPath == null)
+                reportPath = defAppPath + "\\webrpts";
 
             // Runs before migration starts.
             mig.EmailDecryption();
 
-            bool result = mig.StartMigration(str, "", AppId);
-
-            mig = null;
+            bool result = mig.StartMigration(reportPath, "", AppId);
 
             return result;
         }
@@ -177,10 +175,10 @@ namespace Prism.Reports.MigrationUtility
             // Both literals have their quotes doubled, so a path holding an apostrophe stays one
             // string. The statement only updates, so a ConfigName with no existing row is left
             // unwritten without error.
-            string DataSource = "Update tbl_Config set ConfigValue= '" + EscapeSqlLiteral(ConfigValue) +
+            string updateQuery = "Update tbl_Config set ConfigValue= '" + EscapeSqlLiteral(ConfigValue) +
                                 "' Where ConfigName='" + EscapeSqlLiteral(ConfigName) + "'";
             _DatabaseArgs.DSN = "ETReporterV1";
-            Database.ExecuteNonQuery(DataSource, DatabaseType.ReportDataBase, _DatabaseArgs);
+            Database.ExecuteNonQuery(updateQuery, DatabaseType.ReportDataBase, _DatabaseArgs);
         }
 
         #region GetRegistryValue

@@ -184,7 +184,7 @@ namespace Prism.Reports.MigrationUtility
             if (appId == 10)
             {
                 DataTable dt = new DataTable();
-                string nd = null, rn;
+                string notesDesc = null, reportFileName;
                 String selectCommandText = "SELECT * FROM " + DB_TBLRPTNOTES;
                 try
                 {
@@ -193,9 +193,9 @@ namespace Prism.Reports.MigrationUtility
                     {
                         // The added time is read here, but its value is not kept.
                         dr[DB_ADDEDTIMEDATE].ToString();
-                        nd = dr[DB_NOTESDESC].ToString();                       
-                        rn = dr[DB_RPTFILENAME].ToString();
-                        WriteCommentsForReports(rn, nd);
+                        notesDesc = dr[DB_NOTESDESC].ToString();                       
+                        reportFileName = dr[DB_RPTFILENAME].ToString();
+                        WriteCommentsForReports(reportFileName, notesDesc);
                     }
                 }
                 catch (Exception e)
@@ -331,7 +331,7 @@ namespace Prism.Reports.MigrationUtility
         public void MigrateELCAnalysisRecords()
         {
             DataTable dtRecords = new DataTable();
-            string ec;
+            string sqlText;
             try
             {
                 string selectCommandText = "Select * from tbl_elcRptQueue";
@@ -552,7 +552,7 @@ namespace Prism.Reports.MigrationUtility
                             reportCategory = 0; //None defined by Admin
                             break;
                     }
-                    int priventMultipleReportScheduled = 1;
+                    int preventMultipleReportScheduled = 1;
                     string easyReportCustomQuery = dr["SearchOption"].ToString();
                     string header = dr["Header"].ToString();
                     string footer = dr["Footer"].ToString();
@@ -629,7 +629,7 @@ namespace Prism.Reports.MigrationUtility
                     strQuery.Append(scheduleTime + ",");
                     strQuery.Append("'" + filterParams + "'" + ",");
                     strQuery.Append(reportCategory + ",");
-                    strQuery.Append(priventMultipleReportScheduled + ",");
+                    strQuery.Append(preventMultipleReportScheduled + ",");
                     strQuery.Append("'" + EscapeSqlValue(easyReportCustomQuery) + "'" + ",");
                     strQuery.Append("'" + EscapeSqlValue(header) + "'" + ",");
                     strQuery.Append("'" + EscapeSqlValue(footer) + "'" + ",");
@@ -653,7 +653,7 @@ namespace Prism.Reports.MigrationUtility
                         // A missing old update time is replaced by the moment of migration.
                         strQuery.Append("" +"#"+DateTime.Now+"#");
                     }
-                    ec = "INSERT into tbl_RptQueue (ReportTitle,AppId,ReportType,TaskEntity, QueueType,Enterprise,"
+                    sqlText = "INSERT into tbl_RptQueue (ReportTitle,AppId,ReportType,TaskEntity, QueueType,Enterprise,"
                                               + "StartDate,EndDate,Systems,System_Groups,Categories,SiteId,"
                                               + "StdChapter,SortBy,ChartType,ExportType,CustomData,"
                                               + "Frequency,ReportTime,FilterParams,Status,Priority,"
@@ -663,7 +663,7 @@ namespace Prism.Reports.MigrationUtility
                                               + strQuery.ToString() + ")";
                     // Each row is inserted on its own. A failing row ends the loop, and the rows
                     // already inserted stay.
-                    Database.ExecuteNonQuery(ec, DatabaseType.MsJet, dbParams);
+                    Database.ExecuteNonQuery(sqlText, DatabaseType.MsJet, dbParams);
                 }
             }
             catch (Exception e)
@@ -981,17 +981,17 @@ namespace Prism.Reports.MigrationUtility
                     foreach (DataRow dr in dt.Rows)
                     {
                         string ID = dr[DB_QUEUEID].ToString();
-                        string otblStatus = dr["Status"].ToString();
-                        string otblsplitter = dr["KeyValueSplitter"].ToString();
-                        string ottblterminator = dr["KeyValueTerminator"].ToString();
+                        string status = dr["Status"].ToString();
+                        string keyValueSplitter = dr["KeyValueSplitter"].ToString();
+                        string keyValueTerminator = dr["KeyValueTerminator"].ToString();
                         // Rows with neither a splitter nor a terminator get the defaults ':' and
                         // the two characters "\\n", and are enabled with Status 1. Rows that have
                         // either value keep their own, along with their Status.
-                        if (otblsplitter.Length > 0 || ottblterminator.Length > 0)
+                        if (keyValueSplitter.Length > 0 || keyValueTerminator.Length > 0)
                         {
                             // Status is placed unquoted, so an empty Status produces "Status ="
                             // and the update fails. The catch then stops the remaining rows.
-                            selectCommandText = "UPDATE tbl_Columns SET KeyValueSplitter ='" + EscapeSqlValue(otblsplitter) + "',KeyValueTerminator='" + EscapeSqlValue(ottblterminator) + "',Status = " + otblStatus + " WHERE ID = " + ID + "";
+                            selectCommandText = "UPDATE tbl_Columns SET KeyValueSplitter ='" + EscapeSqlValue(keyValueSplitter) + "',KeyValueTerminator='" + EscapeSqlValue(keyValueTerminator) + "',Status = " + status + " WHERE ID = " + ID + "";
                         }
                         else
                         {
@@ -1025,12 +1025,12 @@ namespace Prism.Reports.MigrationUtility
                     {
                         string ID = dr[DB_QUEUEID].ToString();
                         string oldColumnName = dr["ColumnName"].ToString();
-                        string otblcolumnAlias = dr["ColumnAlias"].ToString();
+                        string columnAlias = dr["ColumnAlias"].ToString();
                         // An empty alias falls back to the column name, so every row ends up with
                         // a display alias.
-                        if (otblcolumnAlias.Length > 0)
+                        if (columnAlias.Length > 0)
                         {
-                            selectCommandText = "UPDATE tbl_Columns SET ColumnAlias = '" + EscapeSqlValue(otblcolumnAlias) + "' WHERE ID = " + ID + "";
+                            selectCommandText = "UPDATE tbl_Columns SET ColumnAlias = '" + EscapeSqlValue(columnAlias) + "' WHERE ID = " + ID + "";
                         }
                         else
                         {
@@ -1240,13 +1240,13 @@ namespace Prism.Reports.MigrationUtility
             return 0;
         }
 
-        private bool UpgradeDB(string ETCommomPath)
+        private bool UpgradeDB(string ETCommonPath)
         {
             // The connection is not closed if creation fails, because each failure returns before
             // Close. Tables are created in the same set that DropReportTable removes.
-            ETCommomPath = ETCommomPath + "\\issdbv3.mdb";
+            ETCommonPath = ETCommonPath + "\\issdbv3.mdb";
 
-            string selectConnectionString = "Provider=Microsoft.JET.OLEDB.4.0;data source=" + ETCommomPath;
+            string selectConnectionString = "Provider=Microsoft.JET.OLEDB.4.0;data source=" + ETCommonPath;
             OleDbConnection objAccessConn = new OleDbConnection(selectConnectionString);
             OleDbCommand objCommand = new OleDbCommand();
             objAccessConn.Open();
@@ -1400,11 +1400,11 @@ namespace Prism.Reports.MigrationUtility
             return true;
         }
 
-        private bool UpgradeTblRptQueueDB(string ETCommomPath)
+        private bool UpgradeTblRptQueueDB(string ETCommonPath)
         {
-            ETCommomPath = ETCommomPath + "\\ETReports.mdb";
+            ETCommonPath = ETCommonPath + "\\ETReports.mdb";
 
-            string selectConnectionString = "Provider=Microsoft.JET.OLEDB.4.0;data source=" + ETCommomPath;
+            string selectConnectionString = "Provider=Microsoft.JET.OLEDB.4.0;data source=" + ETCommonPath;
 
             OleDbConnection objAccessConn = new OleDbConnection(selectConnectionString);
             OleDbCommand objCommand = new OleDbCommand();
@@ -1853,9 +1853,9 @@ namespace Prism.Reports.MigrationUtility
 
         private DirectoryInfo[] GetReportDirectories(string WebReportPath)
         {
-            DirectoryInfo myStuff = new DirectoryInfo(WebReportPath);
-            DirectoryInfo[] myDirs = myStuff.GetDirectories();
-            return myDirs;
+            DirectoryInfo reportFolder = new DirectoryInfo(WebReportPath);
+            DirectoryInfo[] reportDirectories = reportFolder.GetDirectories();
+            return reportDirectories;
         }
 
         private void CreateFolderForCompliance(string getReportName, string NewComplianceFolder, string NewReportFormat, string getFileName)
@@ -1875,18 +1875,18 @@ namespace Prism.Reports.MigrationUtility
             }
         }
 
-        private string checkCap(string param)
+        private string GetTextAfterLastCaret(string param)
         {
-            string concatStr = null;
+            string textAfterCaret = null;
             // The loop walks backward from the end until it reaches a caret, and returns the text
             // after the last '^'. For "a^b^xyz" it returns "xyz". With no caret, Substring
             // eventually gets a negative start and throws. With a caret as the last character, it
             // returns null.
             for (int count = 1; param.Substring(param.Length - count, 1) != "^"; count++)
             {
-                concatStr = param.Substring(param.Length - count);//takes from the end
+                textAfterCaret = param.Substring(param.Length - count);//takes from the end
             }
-            return concatStr;
+            return textAfterCaret;
         }
 
         private string GetAddedDateTimefromDB(string SessionId, string Extension)
@@ -2019,12 +2019,12 @@ namespace Prism.Reports.MigrationUtility
 
             strUpdateConfig = " WHERE " + DB_FLD_CONFIGNAME + " LIKE '" + strConfigName + "'";
 
-            String ec = "UPDATE tbl_Config SET  " + DB_FLD_CONFIGVALUE + " ='" + strConfigValue + "'" + strUpdateConfig;
+            String sqlText = "UPDATE tbl_Config SET  " + DB_FLD_CONFIGVALUE + " ='" + strConfigValue + "'" + strUpdateConfig;
             try
             {
                 // The UPDATE text is first sent through GetDataTable, and then sent again through
                 // ExecuteNonQuery below. Each call has its own catch.
-                Database.GetDataTable(ec, DatabaseType.MsJet, dbParams);
+                Database.GetDataTable(sqlText, DatabaseType.MsJet, dbParams);
             }
             catch(Exception e)
             {
@@ -2032,7 +2032,7 @@ namespace Prism.Reports.MigrationUtility
             }
             try
             {
-                Database.ExecuteNonQuery(ec, DatabaseType.MsJet, dbParams);
+                Database.ExecuteNonQuery(sqlText, DatabaseType.MsJet, dbParams);
             }
             catch
             {
