@@ -399,8 +399,8 @@ namespace Prism.Reports.MigrationUtility
                     // Dates are stored as tick doubles in the numeric StartDate and EndDate
                     // columns, and are also converted back to text for the Jet #date# columns
                     // further down.
-                    double startDate = Convert.ToDouble(DateNTime.ConvertDateTimeToTicks(dr["StartDate"].ToString()));
-                    double endDate = Convert.ToDouble(DateNTime.ConvertDateTimeToTicks(dr["EndDate"].ToString()));
+                    double startDate = DateNTime.ConvertDateTimeToTicks(dr["StartDate"].ToString());
+                    double endDate = DateNTime.ConvertDateTimeToTicks(dr["EndDate"].ToString());
                     string systemName = dr["Systems"].ToString();
                     string groupName = null;
                     if (systemName.Length > 0)
@@ -455,14 +455,14 @@ namespace Prism.Reports.MigrationUtility
                     // CustomParams holds '<'-delimited sections. Only the first section containing
                     // "DetailColumns" is read, and its '~'-separated list counts as standard only
                     // if every column is one of the six known names.
-                    String[] easyReportPridefinedParams = dr["CustomParams"].ToString().Split(new char[] { '<' });             
+                    String[] easyReportPredefinedParams = dr["CustomParams"].ToString().Split(new char[] { '<' });             
                     bool isGivenStandardColumnsList = false;
-                    for (int i = 0; i < easyReportPridefinedParams.Length; i++)
+                    for (int i = 0; i < easyReportPredefinedParams.Length; i++)
                     {
                         //get the columnS
-                        if (easyReportPridefinedParams[i].Contains("DetailColumns"))
+                        if (easyReportPredefinedParams[i].Contains("DetailColumns"))
                         {
-                            String[] columns = easyReportPridefinedParams[i].Replace("DetailColumns>", "").Split(new char[]{'~'});
+                            String[] columns = easyReportPredefinedParams[i].Replace("DetailColumns>", "").Split(new char[]{'~'});
                             for (int j = 0; j < columns.Length; j++)
                             {
                                 if (columns[j].Equals("Log Time"))
@@ -561,18 +561,18 @@ namespace Prism.Reports.MigrationUtility
                     double addedDateTime = 0;
                     if (dr[DB_ADDEDTIMEDATE].ToString().Length > 0)
                     {
-                        addedDateTime = Convert.ToDouble(DateNTime.ConvertDateTimeToTicks(dr[DB_ADDEDTIMEDATE].ToString()));
+                        addedDateTime = DateNTime.ConvertDateTimeToTicks(dr[DB_ADDEDTIMEDATE].ToString());
                     }
                     double updateDateTime = 0;
                     if (dr["UpdatedDateTime"].ToString().Length > 0)
                     {
-                        updateDateTime = Convert.ToDouble(DateNTime.ConvertDateTimeToTicks(dr["UpdatedDateTime"].ToString()));
+                        updateDateTime = DateNTime.ConvertDateTimeToTicks(dr["UpdatedDateTime"].ToString());
                     }
                     else
                     {
                         // With no UpdatedDateTime, the added time stands in for it. If
                         // AddedDateTime is also empty, this conversion receives an empty string.
-                        updateDateTime = Convert.ToDouble(DateNTime.ConvertDateTimeToTicks(dr[DB_ADDEDTIMEDATE].ToString()));
+                        updateDateTime = DateNTime.ConvertDateTimeToTicks(dr[DB_ADDEDTIMEDATE].ToString());
                     }
                     int virtualFolderId = 0;
                     string reportStartTime = DateNTime.ConvertTicksToDateTime(startDate);
@@ -635,23 +635,23 @@ namespace Prism.Reports.MigrationUtility
                     strQuery.Append("'" + EscapeSqlValue(footer) + "'" + ",");
                     strQuery.Append("'" + EscapeSqlValue(addedBy) + "'" + ",");
                     strQuery.Append("'" + EscapeSqlValue(updatedBy) + "'" + ",");
-                    strQuery.Append("" + addedDateTime + "" + ",");
-                    strQuery.Append("" + updateDateTime + "" + ",");
+                    strQuery.Append(addedDateTime + ",");
+                    strQuery.Append(updateDateTime + ",");
                     strQuery.Append("'" + taskEntity + "'" + ",");
-                    strQuery.Append("" + virtualFolderId + "" + ",");
+                    strQuery.Append(virtualFolderId + ",");
                     // Jet date literals are wrapped in '#'. The strings use the current culture's
                     // date format.
-                    strQuery.Append("" + "#" + reportStartTime + "#" + ",");
-                    strQuery.Append("" + "#" + reportEndTime + "#" + ",");
-                    strQuery.Append("" + "#" + reportScheduleTime + "#" + ",");
+                    strQuery.Append("#" + reportStartTime + "#,");
+                    strQuery.Append("#" + reportEndTime + "#,");
+                    strQuery.Append("#" + reportScheduleTime + "#,");
                     if (reportUpdateTime.Length > 0)
                     {
-                        strQuery.Append("" + "#" + reportUpdateTime + "#" );
+                        strQuery.Append("#" + reportUpdateTime + "#");
                     }
                     else
                     {
                         // A missing old update time is replaced by the moment of migration.
-                        strQuery.Append("" +"#"+DateTime.Now+"#");
+                        strQuery.Append("#" + DateTime.Now + "#");
                     }
                     sqlText = "INSERT into tbl_RptQueue (ReportTitle,AppId,ReportType,TaskEntity, QueueType,Enterprise,"
                                               + "StartDate,EndDate,Systems,System_Groups,Categories,SiteId,"
@@ -914,13 +914,13 @@ namespace Prism.Reports.MigrationUtility
                 if (!hashTable.Contains(dt.Rows[i]["FavName"].ToString().Trim()))
                 {
                     columnName = oldVirtualPath.Replace("~", ":");
-                    selectCommandText = "UPDATE Favorites SET FavName = '" + EscapeSqlValue(columnName) + "',VirtualPath = '" + EscapeSqlValue(oldVirtualPath) + "',FavoriteType = " + 0 + " WHERE ID = " + ID + "";
+                    selectCommandText = "UPDATE Favorites SET FavName = '" + EscapeSqlValue(columnName) + "',VirtualPath = '" + EscapeSqlValue(oldVirtualPath) + "',FavoriteType = " + 0 + " WHERE ID = " + ID;
                     Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams);
                 }
                 else
                 {  
                     columnName = oldVirtualPath.Replace("~", ":");
-                    selectCommandText = "UPDATE Favorites SET FavName = '" + EscapeSqlValue(columnName) + "',VirtualPath = '" + EscapeSqlValue(oldVirtualPath) + "',FavoriteType = " + 0 + " WHERE ID = " + ID + "";
+                    selectCommandText = "UPDATE Favorites SET FavName = '" + EscapeSqlValue(columnName) + "',VirtualPath = '" + EscapeSqlValue(oldVirtualPath) + "',FavoriteType = " + 0 + " WHERE ID = " + ID;
                     Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams); 
                 }
             }
@@ -991,11 +991,11 @@ namespace Prism.Reports.MigrationUtility
                         {
                             // Status is placed unquoted, so an empty Status produces "Status ="
                             // and the update fails. The catch then stops the remaining rows.
-                            selectCommandText = "UPDATE tbl_Columns SET KeyValueSplitter ='" + EscapeSqlValue(keyValueSplitter) + "',KeyValueTerminator='" + EscapeSqlValue(keyValueTerminator) + "',Status = " + status + " WHERE ID = " + ID + "";
+                            selectCommandText = "UPDATE tbl_Columns SET KeyValueSplitter ='" + EscapeSqlValue(keyValueSplitter) + "',KeyValueTerminator='" + EscapeSqlValue(keyValueTerminator) + "',Status = " + status + " WHERE ID = " + ID;
                         }
                         else
                         {
-                            selectCommandText = "UPDATE tbl_Columns SET KeyValueSplitter =':',KeyValueTerminator='\\n',Status = 1 WHERE ID = " + ID + "";
+                            selectCommandText = "UPDATE tbl_Columns SET KeyValueSplitter =':',KeyValueTerminator='\\n',Status = 1 WHERE ID = " + ID;
                         }
                         Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams);
 
@@ -1030,11 +1030,11 @@ namespace Prism.Reports.MigrationUtility
                         // a display alias.
                         if (columnAlias.Length > 0)
                         {
-                            selectCommandText = "UPDATE tbl_Columns SET ColumnAlias = '" + EscapeSqlValue(columnAlias) + "' WHERE ID = " + ID + "";
+                            selectCommandText = "UPDATE tbl_Columns SET ColumnAlias = '" + EscapeSqlValue(columnAlias) + "' WHERE ID = " + ID;
                         }
                         else
                         {
-                            selectCommandText = "UPDATE tbl_Columns SET ColumnAlias = '" + EscapeSqlValue(oldColumnName) + "' WHERE ID = " + ID + "";
+                            selectCommandText = "UPDATE tbl_Columns SET ColumnAlias = '" + EscapeSqlValue(oldColumnName) + "' WHERE ID = " + ID;
                         }
                         Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams);
                     }
@@ -1066,11 +1066,11 @@ namespace Prism.Reports.MigrationUtility
 
                         if (oldColumnType == 2)
                         {
-                            selectCommandText = "UPDATE tbl_Columns SET ColumnType = " + oldColumnType + " WHERE ID = " + ID + "";
+                            selectCommandText = "UPDATE tbl_Columns SET ColumnType = " + oldColumnType + " WHERE ID = " + ID;
                         }
                         else
                         {
-                            selectCommandText = "UPDATE tbl_Columns SET ColumnType = 2 WHERE ID = " + ID + "";
+                            selectCommandText = "UPDATE tbl_Columns SET ColumnType = 2 WHERE ID = " + ID;
                         }
 
                         Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams);
@@ -1119,7 +1119,7 @@ namespace Prism.Reports.MigrationUtility
                 {
                     int ID = Convert.ToInt32(dr[DB_QUEUEID].ToString());
                     string title = Array.Find(reportMatchTitles, match => match.Equals(dr["FavName"].ToString(), StringComparison.OrdinalIgnoreCase));
-                    selectCommandText = "UPDATE Favorites SET FavName = '" + title + "',VirtualPath = '" + title + "',FavoriteType = " + 0 + " WHERE ID = " + ID + "";
+                    selectCommandText = "UPDATE Favorites SET FavName = '" + title + "',VirtualPath = '" + title + "',FavoriteType = " + 0 + " WHERE ID = " + ID;
                     Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams);
                 }
             }
@@ -1138,7 +1138,7 @@ namespace Prism.Reports.MigrationUtility
                 foreach (DataRow dr in dt.Rows)
                 {
                     int ID = Convert.ToInt32(dr[DB_QUEUEID].ToString());
-                    selectCommandText = "UPDATE Favorites SET FavoriteType = " + 0 + " WHERE ID = " + ID + "";
+                    selectCommandText = "UPDATE Favorites SET FavoriteType = " + 0 + " WHERE ID = " + ID;
                     Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams);
                     i++;
                 }
@@ -2148,7 +2148,7 @@ namespace Prism.Reports.MigrationUtility
                     {
                         int ID = Convert.ToInt32(dr[DB_QUEUEID].ToString());
                         string reportName = dr[DB_REPORTTITLE].ToString();
-                        selectCommandText = "UPDATE tbl_RptQueue SET VirtualReportPath = '" + reportMatchTitles[i, 1] + "' WHERE ID = " + ID + "";
+                        selectCommandText = "UPDATE tbl_RptQueue SET VirtualReportPath = '" + reportMatchTitles[i, 1] + "' WHERE ID = " + ID;
                         try
                         {
                             Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbParams);
@@ -2399,7 +2399,7 @@ namespace Prism.Reports.MigrationUtility
             {
                 try
                 {
-                    selectCommandText = "UPDATE Cnfg_Reports_Mast SET ReportName = 'Trend Report' WHERE ReportId = " + Convert.ToInt64(dr["ReportId"].ToString()) + "";
+                    selectCommandText = "UPDATE Cnfg_Reports_Mast SET ReportName = 'Trend Report' WHERE ReportId = " + Convert.ToInt64(dr["ReportId"].ToString());
                     Database.ExecuteNonQuery(selectCommandText, DatabaseType.MsJet, dbISSParams);
                 }
                 catch
