@@ -44,7 +44,7 @@ namespace Prism.FrameWork.DAL
         /// <summary>
         /// Code of the name itself; "-1" for an unknown name.
         /// </summary>
-        public static string GetExtactTypeCode(string name, int kind)
+        public static string GetExactTypeCode(string name, int kind)
         {
             int index = Array.FindIndex(Names(kind), known => string.Equals(known, name.Trim(), StringComparison.OrdinalIgnoreCase));
             return index < 0 ? "-1" : (index + 1).ToString();

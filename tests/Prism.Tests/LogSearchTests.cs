@@ -354,7 +354,7 @@ namespace Prism.Tests
             Assert.Equal(5 * 60 * 1000, MillisecondConvertor.GetMillisecondConvertorFromHours(0.01f).Value);
             Assert.Equal(30 * 60 * 1000, MillisecondConvertor.GetMillisecondConvertorFromHours(0.5f).Value);
             Assert.Equal(24 * 3600 * 1000, MillisecondConvertor.GetMillisecondConvertorFromHours(1000f).Value);
-            Assert.Equal(60 * 1000, MillisecondConvertor.GetMillisecondConvertorFromMintues(1).Value);
+            Assert.Equal(60 * 1000, MillisecondConvertor.GetMillisecondConvertorFromMinutes(1).Value);
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace Prism.EventLogSearch {
         
         private bool _IsTimerActivated = true; public bool IsTimerActivated { get { return _IsTimerActivated; } set { _IsTimerActivated = value; } }
 
-        private int _timerIntervalMintues = 10; public int TimerIntervalMintues { get { return _timerIntervalMintues; } set { _timerIntervalMintues = value; _timer.Interval = MillisecondConvertor.GetMillisecondConvertorFromMintues(value).Value; } }
+        private int _timerIntervalMinutes = 10; public int TimerIntervalMinutes { get { return _timerIntervalMinutes; } set { _timerIntervalMinutes = value; _timer.Interval = MillisecondConvertor.GetMillisecondConvertorFromMinutes(value).Value; } }
         
         private Timer _timer = new Timer();
 
@@ -39,8 +39,8 @@ namespace Prism.EventLogSearch {
             _browser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(_browser_DocumentCompleted);
             _timer.Tick += new EventHandler(_timer_Tick);
             // Interval is taken from the default of 10 minutes at construction; setting
-            // TimerIntervalMintues later resets it.
-            MillisecondConvertor millisecondConvertor = MillisecondConvertor.GetMillisecondConvertorFromMintues(_timerIntervalMintues);
+            // TimerIntervalMinutes later resets it.
+            MillisecondConvertor millisecondConvertor = MillisecondConvertor.GetMillisecondConvertorFromMinutes(_timerIntervalMinutes);
             _timer.Interval = millisecondConvertor.Value;
             if (_IsTimerActivated) _timer.Start();
             // The first load starts immediately rather than waiting for the first tick.
@@ -113,13 +113,13 @@ namespace Prism.EventLogSearch {
                 return string.Empty;
             }
 
-            string Hstr = GetHTMLTable(SearchString.ToLower(), dtCommon);
+            string htmlTable = GetHTMLTable(SearchString.ToLower(), dtCommon);
 
-            if (Hstr == string.Empty) {
+            if (htmlTable == string.Empty) {
                 _browser.Document.InvokeScript("HideAutosuggest");
                 return string.Empty;
             } else {
-                return Hstr;
+                return htmlTable;
             }
         }
         /// <summary>

@@ -24,17 +24,17 @@ namespace Prism.EventLogSearch
 
 
         /// <summary>
-        /// Constructor for Categoty class
+        /// Constructor for Category class
         /// </summary>
         public EventCategory()
         {
-            InitialseCategoryList();
+            InitialiseCategoryList();
         }
 
         /// <summary>
-        ///InitialseCategoryList Fill the list with Categoty name from Issdb
+        ///InitialiseCategoryList Fill the list with Category name from Issdb
         /// </summary>
-        private void InitialseCategoryList()
+        private void InitialiseCategoryList()
         {
             string EtExePath = ApplicationSettings.EtPath;
             // Cuts EtPath back to its folder; a path with no backslash gives -1 here and Substring

@@ -14,7 +14,7 @@ namespace Prism.EventLogSearch
             Minutes
         }
 
-        private float _hours = 24;
+        private float _interval = 24;
         private int _value = 24 * 3600 * 1000;
 
         public int Value
@@ -28,36 +28,35 @@ namespace Prism.EventLogSearch
         private float _oneHrMillSec = 1000 * 60 * 60;
         private float _oneMinMillSec = 1000 * 60;
 
-        private MillisecondConvertor(ConvertFrom Type,float Value)
+        private MillisecondConvertor(ConvertFrom type,float value)
         {
-            // Holds the input for either unit, despite the field name.
-            _hours = Value;
+            _interval = value;
 
-            switch (Type)
+            switch (type)
             {
                 case ConvertFrom.Hours:
                     CalculateHoursInMillisecond();
                     break;
                 case ConvertFrom.Minutes:
-                    CalculateMinituesInMillisecond();
+                    CalculateMinutesInMillisecond();
                     break;
             }
 
         }
 
-        public static MillisecondConvertor GetMillisecondConvertorFromHours(float Value)
+        public static MillisecondConvertor GetMillisecondConvertorFromHours(float value)
         {
-            return new MillisecondConvertor(ConvertFrom.Hours, Value);
+            return new MillisecondConvertor(ConvertFrom.Hours, value);
         }
 
-        public static MillisecondConvertor GetMillisecondConvertorFromMintues(float Value)
+        public static MillisecondConvertor GetMillisecondConvertorFromMinutes(float value)
         {
-            return new MillisecondConvertor(ConvertFrom.Minutes, Value);
+            return new MillisecondConvertor(ConvertFrom.Minutes, value);
         }
 
         private void CalculateHoursInMillisecond()
         {
-            float totalms = _hours * _oneHrMillSec;
+            float totalms = _interval * _oneHrMillSec;
             // Hour intervals shorter than five minutes are raised to 300,000 ms, e.g. 0.05 h gives
             // 300,000 rather than 180,000.
             if (totalms < (5*_oneMinMillSec))
@@ -76,10 +75,10 @@ namespace Prism.EventLogSearch
             }
         }
 
-        private void CalculateMinituesInMillisecond()
+        private void CalculateMinutesInMillisecond()
         {
             // Minutes have no lower bound, so 0 or negative input passes straight through.
-            float totalms = _hours * _oneMinMillSec;
+            float totalms = _interval * _oneMinMillSec;
             try
             {
                 _value = Convert.ToInt32(totalms);

@@ -74,7 +74,7 @@ namespace Prism.EventLogSearch
             }
 
         }
-        public bool RefineOptionButtonVisble
+        public bool RefineOptionButtonVisible
         {
             set
             {
@@ -225,11 +225,11 @@ namespace Prism.EventLogSearch
                 if (IsLogType)
                 {
                     // The second argument is 1 for log types and 2 for event types.
-                    key=PmsLogEnumLookup.GetExtactTypeCode(tagCloudwithCount, 1);
+                    key=PmsLogEnumLookup.GetExactTypeCode(tagCloudwithCount, 1);
                 }
                 else
                 {
-                    key=PmsLogEnumLookup.GetExtactTypeCode(tagCloudwithCount, 2);
+                    key=PmsLogEnumLookup.GetExactTypeCode(tagCloudwithCount, 2);
                 }
                 // Only lookups that parse to a code of zero or more become tags; other items are
                 // skipped.

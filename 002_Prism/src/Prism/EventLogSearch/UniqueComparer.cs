@@ -26,7 +26,7 @@ namespace Prism.EventLogSearch {
             }
 
             if (!validch) {
-                return x.ToLower().CompareTo(y.ToLower().ToString());
+                return x.ToLower().CompareTo(y.ToLower());
             } else {
                 return xch.CompareTo(ych);
             }

@@ -14,16 +14,16 @@ namespace Prism.EventLogSearch {
         }
 
         private bool Contains(string item) {
-            bool rt = false;
+            bool found = false;
             foreach (string str in this)
                 {
                     if (str.ToLower() == item.ToLower())
                     {
-                        rt = true;
+                        found = true;
                         break;
                     }
                 }
-            return rt;
+            return found;
         }
     }
 }

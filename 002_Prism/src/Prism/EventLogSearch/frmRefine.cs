@@ -30,7 +30,7 @@ namespace Prism.EventLogSearch
         #region Fields
         private string  _searchQuery=string.Empty;
         private  string  _refineString=string.Empty;
-        bool _extactMatch;
+        bool _exactMatch;
         string _tableName = string.Empty;
         string _databasePath = string.Empty;
         string _fromDate = string.Empty;
@@ -362,13 +362,13 @@ namespace Prism.EventLogSearch
                 if (lstBox.Name.Equals("lstLogType"))
                 {
                     // Log types and event types are listed by display name but queried by code;
-                    // the second argument (1 or 2) selects which lookup GetExtactTypeCode uses.
-                    string logTypeCode = PmsLogEnumLookup.GetExtactTypeCode(RefineUtils.RemoveCount((string)lstBox.CheckedItems[i]), 1);
+                    // the second argument (1 or 2) selects which lookup GetExactTypeCode uses.
+                    string logTypeCode = PmsLogEnumLookup.GetExactTypeCode(RefineUtils.RemoveCount((string)lstBox.CheckedItems[i]), 1);
                     buffer = buffer + logTypeCode + ",";
                 }
                 else if (lstBox.Name.Equals("lstEventType"))
                 {
-                    string eventTypeCode = PmsLogEnumLookup.GetExtactTypeCode(RefineUtils.RemoveCount((string)lstBox.CheckedItems[i]), 2);
+                    string eventTypeCode = PmsLogEnumLookup.GetExactTypeCode(RefineUtils.RemoveCount((string)lstBox.CheckedItems[i]), 2);
                     buffer = buffer + eventTypeCode + ",";
                 }
                 else
@@ -405,14 +405,14 @@ namespace Prism.EventLogSearch
                 return;
             // For any table other than "events", Events is joined with that table on RowNum, so
             // the lists only offer values from rows present in the results table.
-            string str = "," + this._tableName + " t where t.RowNum=e.RowNum";
+            string joinClause = "," + this._tableName + " t where t.RowNum=e.RowNum";
             string strSelect = string.Empty;
             if (this._tableName.ToLower() != "events")
             {
                 strSelect = @"SELECT 
 [EventId],[LogType],[EventType],[Domain],[EventSource],[EventUser],[CategoryId],
 [Computer]
-FROM Events e"+str;
+FROM Events e"+joinClause;
             }
             else
             {
@@ -513,7 +513,7 @@ FROM Events e";
 
                         foreach (string lType in UniqueLogType)
                         {
-                            string expression = "[LogType] ="+ PmsLogEnumLookup.GetExtactTypeCode(lType, 1);
+                            string expression = "[LogType] ="+ PmsLogEnumLookup.GetExactTypeCode(lType, 1);
                             DataRow[] dtRows = dtbl.Select(expression);
                             string count = dtRows.Length.ToString("n0");
                             logType.Add(lType + " (" + count + ")");
@@ -521,7 +521,7 @@ FROM Events e";
 
                         foreach (string leType in UniqueEventType)
                         {
-                            string expression = "[EventType] =" + PmsLogEnumLookup.GetExtactTypeCode(leType, 2);
+                            string expression = "[EventType] =" + PmsLogEnumLookup.GetExactTypeCode(leType, 2);
                             DataRow[] dtRows = dtbl.Select(expression);
                             string count = dtRows.Length.ToString("n0");
                             eventType.Add(leType + " (" + count + ")");
@@ -618,7 +618,7 @@ FROM Events e";
                         // Rows are ordered by LogTime ascending, so the first row gives the
                         // earliest time and the last row gives the latest time for the date
                         // pickers.
-                        strSelect = "SELECT [LogTime] FROM Events e" + str + " ORDER by [LogTime] ASC";
+                        strSelect = "SELECT [LogTime] FROM Events e" + joinClause + " ORDER by [LogTime] ASC";
                     }
                     else
                     {
@@ -725,15 +725,15 @@ FROM Events e";
             }
         }
 
-        public bool ExtactMatch
+        public bool ExactMatch
         {
             get
             {
-                return _extactMatch;
+                return _exactMatch;
             }
             set
             {
-                _extactMatch = value;
+                _exactMatch = value;
             }
         }
 
@@ -934,53 +934,53 @@ FROM Events e";
       
         private void frmTagCloud_TagClicked(string TagValue, TagCloudType Type)
         {
-           string buffer = string.Empty;
-           string buffer1 = string.Empty;
-           string buffer2 = string.Empty;
+           string typeCode = string.Empty;
+           string searchTerm = string.Empty;
+           string refineTerm = string.Empty;
 
             switch (Type)
             {
                 // For log and event types, both the query and the summary use the type code. The
                 // list path puts display names in the summary.
                 case TagCloudType.LogType:
-                    buffer = PmsLogEnumLookup.GetExtactTypeCode(TagValue, 1);                    
-                    TagCloudRefine(" & \"logtype:" + buffer + "\"", " AND LogType:\"" + buffer + "\"");
+                    typeCode = PmsLogEnumLookup.GetExactTypeCode(TagValue, 1);                    
+                    TagCloudRefine(" & \"logtype:" + typeCode + "\"", " AND LogType:\"" + typeCode + "\"");
                     break;
                 case TagCloudType.EventType:
-                    buffer = PmsLogEnumLookup.GetExtactTypeCode(TagValue, 2);
-                    buffer1 = " & \"eventtype:" + buffer + "\"";
-                    buffer2 = " AND EventType:\"" + buffer + "\"";
-                    TagCloudRefine(buffer1, buffer2);
+                    typeCode = PmsLogEnumLookup.GetExactTypeCode(TagValue, 2);
+                    searchTerm = " & \"eventtype:" + typeCode + "\"";
+                    refineTerm = " AND EventType:\"" + typeCode + "\"";
+                    TagCloudRefine(searchTerm, refineTerm);
                     break;
                 case TagCloudType.Category:                    
-                    buffer1 = buffer1 + " & \"cat:" + TagValue + "\"";
-                    buffer2 = buffer2 + " AND Category:\"" + TagValue + "\"";
-                    TagCloudRefine(buffer1, buffer2);
+                    searchTerm = searchTerm + " & \"cat:" + TagValue + "\"";
+                    refineTerm = refineTerm + " AND Category:\"" + TagValue + "\"";
+                    TagCloudRefine(searchTerm, refineTerm);
                     break;
                 case TagCloudType.EventID:
-                    buffer1 = buffer1 + " & \"event_id:" + TagValue + "\"";
-                    buffer2 = buffer2 + " AND Event Id:\"" + TagValue + "\"";
-                    TagCloudRefine(buffer1, buffer2);
+                    searchTerm = searchTerm + " & \"event_id:" + TagValue + "\"";
+                    refineTerm = refineTerm + " AND Event Id:\"" + TagValue + "\"";
+                    TagCloudRefine(searchTerm, refineTerm);
                     break;
                 case TagCloudType.Source:
-                    buffer1 = buffer1 + " & \"event source:" + TagValue + "\"";
-                    buffer2 = buffer2 + " AND Event Source:\"" + TagValue + "\"";
-                    TagCloudRefine(buffer1, buffer2);
+                    searchTerm = searchTerm + " & \"event source:" + TagValue + "\"";
+                    refineTerm = refineTerm + " AND Event Source:\"" + TagValue + "\"";
+                    TagCloudRefine(searchTerm, refineTerm);
                     break;
                 case TagCloudType.Domain:
-                    buffer1 = buffer1 + " & \"domain:" + TagValue + "\"";
-                    buffer2 = buffer2 + " AND Domain:\"" + TagValue + "\"";
-                    TagCloudRefine(buffer1, buffer2);
+                    searchTerm = searchTerm + " & \"domain:" + TagValue + "\"";
+                    refineTerm = refineTerm + " AND Domain:\"" + TagValue + "\"";
+                    TagCloudRefine(searchTerm, refineTerm);
                     break;
                 case TagCloudType.System:
-                    buffer1 = buffer1 + " & \"computer:" + TagValue + "\"";
-                    buffer2 = buffer2 + " AND System:\"" + TagValue + "\"";
-                    TagCloudRefine(buffer1, buffer2);
+                    searchTerm = searchTerm + " & \"computer:" + TagValue + "\"";
+                    refineTerm = refineTerm + " AND System:\"" + TagValue + "\"";
+                    TagCloudRefine(searchTerm, refineTerm);
                     break;
                 case TagCloudType.UserName:
-                    buffer1 = buffer1 + " & \"user:" + TagValue + "\"";
-                    buffer2 = buffer2 + " AND User:\"" + TagValue + "\"";
-                    TagCloudRefine(buffer1, buffer2);
+                    searchTerm = searchTerm + " & \"user:" + TagValue + "\"";
+                    refineTerm = refineTerm + " AND User:\"" + TagValue + "\"";
+                    TagCloudRefine(searchTerm, refineTerm);
                     break;
             }
            
