@@ -138,10 +138,10 @@ namespace Prism.EventLogSearch
                         // Clears earlier content so a second call does not stack two clouds.
                         doc.Body.InnerHtml = String.Empty;
                     }
-                    string strHTML1 = @"<HTML><BODY><div style=""font-family: Verdana, Arial, Helvetica, sans-serif;"">";
-                    strHTML1 += strHTML;
-                    strHTML1 += "</div></BODY></HTML>";
-                    doc.Write(strHTML1);
+                    string pageHTML = @"<HTML><BODY><div style=""font-family: Verdana, Arial, Helvetica, sans-serif;"">";
+                    pageHTML += strHTML;
+                    pageHTML += "</div></BODY></HTML>";
+                    doc.Write(pageHTML);
                 }
 
                 if (doc != null)
@@ -214,22 +214,22 @@ namespace Prism.EventLogSearch
         {
             TagCloud tcloud = new TagCloud(AppId.EventLogSearch);
             SortedList<String, Int32> sortedList = new SortedList<String, Int32>();
-            String tagCloudwithCount;
+            String tagName;
             String key;
             int logTypeCode;
             foreach (String strClListItem in _listBox.Items)
             {
-                tagCloudwithCount = RefineUtils.RemoveCount(strClListItem);
+                tagName = RefineUtils.RemoveCount(strClListItem);
                 logTypeCode = -1;
                 key = string.Empty;
                 if (IsLogType)
                 {
                     // The second argument is 1 for log types and 2 for event types.
-                    key=PmsLogEnumLookup.GetExactTypeCode(tagCloudwithCount, 1);
+                    key=PmsLogEnumLookup.GetExactTypeCode(tagName, 1);
                 }
                 else
                 {
-                    key=PmsLogEnumLookup.GetExactTypeCode(tagCloudwithCount, 2);
+                    key=PmsLogEnumLookup.GetExactTypeCode(tagName, 2);
                 }
                 // Only lookups that parse to a code of zero or more become tags; other items are
                 // skipped.
@@ -238,7 +238,7 @@ namespace Prism.EventLogSearch
                     if (logTypeCode >= 0)
                     {
                         
-                        tcloud.Add(logTypeCode.ToString(), tagCloudwithCount, getEventCount(strClListItem));
+                        tcloud.Add(logTypeCode.ToString(), tagName, getEventCount(strClListItem));
                     }
                 }                
             }
