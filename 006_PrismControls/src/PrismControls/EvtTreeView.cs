@@ -65,8 +65,7 @@ namespace PrismControls
 					// IndexOf check keeps the suffix from being added twice.
 					if(node.Nodes.Count==0)
 					{
-						int i=-1;
-						i=e.Node.Tag.ToString().IndexOf("G");
+						int i=e.Node.Tag.ToString().IndexOf("G");
 						if(i==0 && e.Node.Text.IndexOf("(Not Installed)")==-1)
 							e.Node.Text+=" (Not Installed)";
 					}
@@ -97,8 +96,7 @@ namespace PrismControls
 						try
 						{
 							//Check For Invalid Nodes
-							int i=-1;
-							i=e.Node.Tag.ToString().IndexOf("G");
+							int i=e.Node.Tag.ToString().IndexOf("G");
 							// A "G" leaf is a group with nothing under it, so it cannot stay
 							// checked.
 							if(i==0)
@@ -125,7 +123,6 @@ namespace PrismControls
 					// If Dummy Node Exists
 					if(e.Node.Nodes.Count==1)
 					{
-						string tag=e.Node.Tag.ToString();
 						TreeNode dumNode=e.Node.Nodes[0];
 						// The placeholder tag is the int -1, so it is compared as the string "-1".
 						if(dumNode.Tag.ToString()=="-1")

@@ -59,11 +59,10 @@ namespace PrismControls
             string tag = node.Tag.ToString();
             if (tag.Trim() != "" && node.Nodes.Count == 0)
             {
-                int rSingle = -1;
                 // Only group tags start with "G", so this marks a group that expands with no
                 // systems under it. The Text check keeps the suffix from being appended twice.
-                rSingle = e.Node.Tag.ToString().IndexOf("G");
-                if (rSingle == 0 && e.Node.Text.IndexOf("(Not Installed)") == -1)
+                int prefixIndex = e.Node.Tag.ToString().IndexOf("G");
+                if (prefixIndex == 0 && e.Node.Text.IndexOf("(Not Installed)") == -1)
                 {
                     e.Node.Text = e.Node.Text + " (Not Installed)";
                 }
@@ -103,13 +102,11 @@ namespace PrismControls
                {
                    try 
                    {
-                       int rSingle = -1;
-                       
-                       rSingle = e.Node.Tag.ToString().IndexOf("G");
+                       int prefixIndex = e.Node.Tag.ToString().IndexOf("G");
 
                        // A group with no systems cannot be selected, so it is unchecked again and
                        // labelled "Not Installed".
-                       if(rSingle == 0)
+                       if(prefixIndex == 0)
                        {
                            if(e.Node.Text.IndexOf("(Not Installed)") == -1)
                            {
