@@ -169,7 +169,7 @@ namespace Prism.EventLogSearch
             }
 
             string buffer = string.Empty;            
-            buffer = GetCommaSepratedValues(this.lstLogType);
+            buffer = GetCommaSeparatedValues(this.lstLogType);
             if (buffer.Length > 0)
             {
                 _searchQuery = _searchQuery + " & \"logtype:" + buffer + "\"";
@@ -186,7 +186,7 @@ namespace Prism.EventLogSearch
                 
             }
                         
-            buffer = GetCommaSepratedValues(this.lstEventType);
+            buffer = GetCommaSeparatedValues(this.lstEventType);
             if (buffer.Length > 0)
             {
                 _searchQuery = _searchQuery + " & \"eventtype:" + buffer + "\"";
@@ -200,42 +200,42 @@ namespace Prism.EventLogSearch
                 _refineString = _refineString + " AND EventType:\"" + buffer + "\"";
             }
 
-            buffer = GetCommaSepratedValues(this.lstEventId);
+            buffer = GetCommaSeparatedValues(this.lstEventId);
             if (buffer.Length > 0)
             {
                 _searchQuery = _searchQuery + " & \"event_id:" + buffer + "\"";
                 _refineString = _refineString + " AND Event Id:\"" + buffer + "\"";
             }
 
-            buffer = GetCommaSepratedValues(this.lstSystem);
+            buffer = GetCommaSeparatedValues(this.lstSystem);
             if (buffer.Length > 0)
             {
                 _searchQuery = _searchQuery + " & \"computer:" + buffer + "\"";
                 _refineString = _refineString + " AND System:\"" + buffer + "\"";
             }
 
-            buffer = GetCommaSepratedValues(this.lstDomain);
+            buffer = GetCommaSeparatedValues(this.lstDomain);
             if (buffer.Length > 0)
             {
                 _searchQuery = _searchQuery + " & \"domain:" + buffer + "\"";
                 _refineString = _refineString + " AND Domain:\"" + buffer + "\"";
             }
 
-            buffer = GetCommaSepratedValues(this.lstSource);
+            buffer = GetCommaSeparatedValues(this.lstSource);
             if (buffer.Length > 0)
             {
                 _searchQuery = _searchQuery + " & \"event source:" + buffer + "\"";
                 _refineString = _refineString + " AND Event Source:\"" + buffer + "\"";
             }
 
-            buffer = GetCommaSepratedValues(this.lstUser);
+            buffer = GetCommaSeparatedValues(this.lstUser);
             if (buffer.Length > 0)
             {
                 _searchQuery = _searchQuery + " & \"user:" + buffer + "\"";
                 _refineString = _refineString + " AND User:\"" + buffer + "\"";
             }
 
-            buffer = GetCommaSepratedValues(this.lstCategory);
+            buffer = GetCommaSeparatedValues(this.lstCategory);
             if (buffer.Length > 0)
             {
                 _searchQuery = _searchQuery + " & \"cat:" + buffer + "\"";
@@ -341,7 +341,7 @@ namespace Prism.EventLogSearch
                 int index = lstBox.IndexFromPoint(e.Location);
                 // The tooltip is only reset when the hovered item changes, so it is not set again
                 // on every mouse move.
-                if ((index >= 0) && (index < lstBox.Items.Count) && (tooltipCtrl.GetToolTip(lstBox).ToString()!= lstBox.Items[index].ToString()))
+                if ((index >= 0) && (index < lstBox.Items.Count) && (tooltipCtrl.GetToolTip(lstBox)!= lstBox.Items[index].ToString()))
                 {
                     tooltipCtrl.SetToolTip(lstBox, lstBox.Items[index].ToString());
                 }
@@ -349,7 +349,7 @@ namespace Prism.EventLogSearch
         }
 
 
-        private string GetCommaSepratedValues(CheckedListBox lstBox)
+        private string GetCommaSeparatedValues(CheckedListBox lstBox)
         {
             string buffer = string.Empty;
             if (lstBox.CheckedItems.Count <= 0)
@@ -376,7 +376,7 @@ namespace Prism.EventLogSearch
                     // Any other list value goes into the query as text, with its count removed and
                     // its parentheses marked as "!(" and ")!". Description words get the same
                     // marking.
-                    string lstString = RefineUtils.RemoveCount(lstBox.CheckedItems[i].ToString()).Replace("(", "!(").Replace(")", ")!"); ;
+                    string lstString = RefineUtils.RemoveCount(lstBox.CheckedItems[i].ToString()).Replace("(", "!(").Replace(")", ")!");
                     buffer = buffer + lstString + ",";
                 }
             }
